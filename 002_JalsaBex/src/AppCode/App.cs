@@ -1,0 +1,18 @@
+using Android.Graphics;
+using Android.Media;
+using Java.IO;
+
+namespace JalsaBex.AppCode
+{
+    /// <summary>
+    /// Static slots for a file, a folder and an image shared between screens.
+    /// </summary>
+    public static class App
+    {
+
+        public static File _file;
+        public static File _dir;
+        public static Bitmap bitmap;
+
+    }
+}

@@ -1,7 +1,5 @@
 using Android.App;
 using Android.OS;
-using Android.Support.Design.Widget;
-using Android.Support.V7.Widget;
 using Android.Views;
 using Android.Widget;
 using System;
@@ -9,18 +7,13 @@ using System.Linq;
 using System.Text;
 using System.Threading.Tasks;
 using JalsaBex.AppCode;
-using JalsaBex.Fragments;
 using Android.Preferences;
 using Android.Content;
-using static JalsaBex.Fragments.EmployeeFragment;
-using static JalsaBex.Fragments.HomeFragment;
 using MiteBex;
 using Android.Graphics;
 using MiteBex.Model;
 using Android.Net;
-using Android.Database;
 using Newtonsoft.Json;
-using static Android.App.DatePickerDialog;
 using Android.Views.InputMethods;
 
 namespace JalsaBex

@@ -1,24 +1,19 @@
 using Android.App;
 using Android.OS;
-using Android.Support.Design.Widget;
-using Android.Support.V7.Widget;
 using Android.Views;
 using Android.Widget;
 using System;
 using Android.Text;
 using System.Threading.Tasks;
-using JalsaBex.Fragments;
 using MiteBex;
 using MiteBex.Model;
 using Android.Preferences;
 using Android.Content;
-using Android.Locations;
 using Android.Content.PM;
 using JalsaBex.AppCode;
 using Android.Graphics;
 using Newtonsoft.Json;
 using Android.Net;
-using Android.Database;
 
 namespace JalsaBex
 {

@@ -50,7 +50,7 @@ namespace JalsaBex
             webView.EvaluateJavascript("javascript:Quaviza.Report.End();", new ScriptCallBack());
             DataManager.ReportId = 0;
         }
-        private static string reportBaseUrl = "http://www.reports.example/Admin/Account/ReportLogin";
+        private static string reportBaseUrl = System.Environment.GetEnvironmentVariable("QUAVIZA_REPORT_URL") ?? "http://www.reports.example/Admin/Account/ReportLogin";
     }
     public class ScriptCallBack : Java.Lang.Object, IValueCallback
     {

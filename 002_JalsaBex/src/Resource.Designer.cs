@@ -15,7 +15,11 @@ namespace JalsaBex {
 		
 		public class Array {
 			
+			public const int AppliancesCoHeatingtArray = 2130771977;
+			
 			public const int ClosingPressure_array = 2130771968;
+			
+			public const int ClosingPressureArray = 2130771978;
 			
 			public const int Device1Manufacturer_array = 2130771969;
 			
@@ -29,9 +33,23 @@ namespace JalsaBex {
 			
 			public const int DischargePressure_array = 2130771974;
 			
+			public const int DischargePressureArray = 2130771979;
+			
+			public const int GasAppliancesManufactorArray = 2130771980;
+			
 			public const int GasCylinderCount_array = 2130771975;
 			
+			public const int GasCylinderCountArray = 2130771981;
+			
 			public const int GasCylinderType_array = 2130771976;
+			
+			public const int GasCylinderTypeArray = 2130771982;
+			
+			public const int GasStoveManufactorArray = 2130771983;
+			
+			public const int HotPlateManufactorArray = 2130771984;
+			
+			public const int OvenAppliancesManufactorArray = 2130771985;
 			
 			static Array() {
 				Android.Runtime.ResourceIdManager.UpdateIdValues();
@@ -185,9 +203,117 @@ namespace JalsaBex {
 			
 			public const int AddSparePartsStockInformationTV = 2130968613;
 			
+			public const int ApplianceGuidesNoOkRadioButton = 2130968924;
+			
+			public const int ApplianceGuidesOkRadioButton = 2130968925;
+			
+			public const int AppliancesCoHeatingCertificateNoOkRadioButton = 2130968931;
+			
+			public const int AppliancesCoHeatingCertificateOkRadioButton = 2130968932;
+			
+			public const int AppliancesCoHeatingCO2Luft_EditText = 2130968928;
+			
+			public const int AppliancesCoHeatingCOLuft_EditText = 2130968929;
+			
+			public const int AppliancesCoHeatingCORef_EditText = 2130968930;
+			
+			public const int AppliancesCoHeatingFlameStabilityNoOkRadioButton = 2130968933;
+			
+			public const int AppliancesCoHeatingFlameStabilityOkRadioButton = 2130968934;
+			
+			public const int AppliancesCoHeatingIsCleanedNoOkRadioButton = 2130968935;
+			
+			public const int AppliancesCoHeatingIsCleanedOkRadioButton = 2130968936;
+			
+			public const int AppliancesCoHeatingModel_EditText = 2130968937;
+			
+			public const int AppliancesCoHeatingRawMeasureComment_EditText = 2130968938;
+			
+			public const int AppliancesCoHeatingReadDateButton = 2130968939;
+			
+			public const int AppliancesCoHeatingSpinner = 2130968940;
+			
+			public const int AppliancesCoHeatingThermoFuseNoOkRadioButton = 2130968941;
+			
+			public const int AppliancesCoHeatingThermoFuseOkRadioButton = 2130968942;
+			
+			public const int AppliancesCoHeatingToggleButton = 2130968943;
+			
+			public const int AppliancesComment_EditText = 2130968944;
+			
+			public const int AppliancesFreshAirVentNoOkRadioButton = 2130968945;
+			
+			public const int AppliancesFreshAirVentOkRadioButton = 2130968946;
+			
+			public const int AppliancesFunctionControlNoOkRadioButton = 2130968947;
+			
+			public const int AppliancesFunctionControlOkRadioButton = 2130968948;
+			
+			public const int AppliancesOvensAppliancesManufactorSpinner = 2130968949;
+			
+			public const int AppliancesOvensAppliancesModel_EditText = 2130968950;
+			
+			public const int AppliancesOvensCertificateNoOkRadioButton = 2130968954;
+			
+			public const int AppliancesOvensCertificateOkRadioButton = 2130968955;
+			
+			public const int AppliancesOvensCO2Luft_EditText = 2130968951;
+			
+			public const int AppliancesOvensCOLuft_EditText = 2130968952;
+			
+			public const int AppliancesOvensCORef_EditText = 2130968953;
+			
+			public const int AppliancesOvensFlameStabilityNoOkRadioButton = 2130968956;
+			
+			public const int AppliancesOvensFlameStabilityOkRadioButton = 2130968957;
+			
+			public const int AppliancesOvensIsCleanedNoOkRadioButton = 2130968958;
+			
+			public const int AppliancesOvensIsCleanedOkRadioButton = 2130968959;
+			
+			public const int AppliancesOvensRawMeasureComment_EditText = 2130968960;
+			
+			public const int AppliancesOvensReadDateButton = 2130968961;
+			
+			public const int AppliancesOvensThermoFuseNoOkRadioButton = 2130968962;
+			
+			public const int AppliancesOvensThermoFuseOkRadioButton = 2130968963;
+			
+			public const int ApplianceValvesNoOkRadioButton = 2130968926;
+			
+			public const int ApplianceValvesOkRadioButton = 2130968927;
+			
+			public const int btnAdd = 2130969073;
+			
+			public const int btnCancel = 2130969074;
+			
+			public const int btnClose = 2130969075;
+			
+			public const int btnCreateOrder = 2130969076;
+			
+			public const int btnDownload = 2130969077;
+			
 			public const int btnLogin = 2130968901;
 			
+			public const int btnLogout = 2130969078;
+			
 			public const int cancelButton = 2130968902;
+			
+			public const int ClosingPressureSpinner = 2130968964;
+			
+			public const int CoHeatingLayout = 2130968965;
+			
+			public const int CreateGasReport_CancelButton = 2130968966;
+			
+			public const int CreateGasReport_CustomerName_EditText = 2130968967;
+			
+			public const int CreateGasReport_CustomerPhoneNo_EditText = 2130968968;
+			
+			public const int CreateGasReport_CustomerStreet_EditText = 2130968969;
+			
+			public const int CreateGasReport_CustomerZipCity_EditText = 2130968970;
+			
+			public const int CreateGasReport_SaveButton = 2130968971;
 			
 			public const int CreateGasReportApplianceGuidesNotOkRB = 2130968614;
 			
@@ -617,21 +743,219 @@ namespace JalsaBex {
 			
 			public const int CreateGasReportVentsForHeaterOkRB = 2130968827;
 			
+			public const int descriptionEditText = 2130969079;
+			
+			public const int DischargePressureSpinner = 2130968972;
+			
+			public const int DocumentationComment_EditText = 2130968973;
+			
 			public const int doIt = 2130968903;
+			
+			public const int employeeName = 2130969080;
+			
+			public const int ErrorComment_EditText = 2130968974;
 			
 			public const int ErrorMessageTV = 2130968828;
 			
+			public const int GasAppliancesCertificateNoOkRadioButton = 2130968978;
+			
+			public const int GasAppliancesCertificateOkRadioButton = 2130968979;
+			
+			public const int GasAppliancesCO2Luft_EditText = 2130968975;
+			
+			public const int GasAppliancesCOLuft_EditText = 2130968976;
+			
+			public const int GasAppliancesCORef_EditText = 2130968977;
+			
+			public const int GasAppliancesFlameStabilityNoOkRadioButton = 2130968980;
+			
+			public const int GasAppliancesFlameStabilityOkRadioButton = 2130968981;
+			
+			public const int GasAppliancesIsCleanedNoOkRadioButton = 2130968982;
+			
+			public const int GasAppliancesIsCleanedOkRadioButton = 2130968983;
+			
+			public const int GasAppliancesLayout = 2130968984;
+			
+			public const int GasAppliancesManufactorSpinner = 2130968985;
+			
+			public const int GasAppliancesModel_EditText = 2130968986;
+			
+			public const int GasAppliancesRawMeasureComment_EditText = 2130968987;
+			
+			public const int GasAppliancesReadDateButton = 2130968988;
+			
+			public const int GasAppliancesThermoFuseNoOkRadioButton = 2130968989;
+			
+			public const int GasAppliancesThermoFuseOkRadioButton = 2130968990;
+			
+			public const int GasAppliancesToggleButton = 2130968991;
+			
+			public const int GasCylinderCompartmentNoOkRadioButton = 2130968992;
+			
+			public const int GasCylinderCompartmentOkRadioButton = 2130968993;
+			
+			public const int GasCylinderCountSpinner = 2130968994;
+			
+			public const int GasCylinderTypeSpinner = 2130968995;
+			
+			public const int GasStoveCertificateNoOkRadioButton = 2130968999;
+			
+			public const int GasStoveCertificateOkRadioButton = 2130969000;
+			
+			public const int GasStoveCO2Luft_EditText = 2130968996;
+			
+			public const int GasStoveCOLuft_EditText = 2130968997;
+			
+			public const int GasStoveCORef_EditText = 2130968998;
+			
+			public const int GasStoveFlameStabilityNoOkRadioButton = 2130969001;
+			
+			public const int GasStoveFlameStabilityOkRadioButton = 2130969002;
+			
+			public const int GasStoveIsCleanedNoOkRadioButton = 2130969003;
+			
+			public const int GasStoveIsCleanedOkRadioButton = 2130969004;
+			
+			public const int GasStoveLayout = 2130969005;
+			
+			public const int GasStoveManufactorSpinner = 2130969006;
+			
+			public const int GasStoveModel_EditText = 2130969007;
+			
+			public const int GasStoveRawMeasureComment_EditText = 2130969008;
+			
+			public const int GasStoveReadDateButton = 2130969009;
+			
+			public const int GasStoveThermoFuseNoOkRadioButton = 2130969010;
+			
+			public const int GasStoveThermoFuseOkRadioButton = 2130969011;
+			
+			public const int GasStoveToggleButton = 2130969012;
+			
+			public const int GasTank_EditText = 2130969014;
+			
+			public const int GasTankType_EditText = 2130969013;
+			
+			public const int GeneralFreshAirVentNoOkRadioButton = 2130969015;
+			
+			public const int GeneralFreshAirVentOkRadioButton = 2130969016;
+			
+			public const int HeaterCooktopCertificateNoOkRadioButton = 2130969020;
+			
+			public const int HeaterCooktopCertificateOkRadioButton = 2130969021;
+			
+			public const int HeaterCooktopCO2Luft_EditText = 2130969017;
+			
+			public const int HeaterCooktopCOLuft_EditText = 2130969018;
+			
+			public const int HeaterCooktopCORef_EditText = 2130969019;
+			
+			public const int HeaterCooktopFlameStabilityNoOkRadioButton = 2130969022;
+			
+			public const int HeaterCooktopFlameStabilityOkRadioButton = 2130969023;
+			
+			public const int HeaterCooktopIsCleanedNoOkRadioButton = 2130969024;
+			
+			public const int HeaterCooktopIsCleanedOkRadioButton = 2130969025;
+			
+			public const int HeaterCooktopManufactorSpinner = 2130969026;
+			
+			public const int HeaterCooktopModel_EditText = 2130969027;
+			
+			public const int HeaterCooktopRawMeasureComment_EditText = 2130969028;
+			
+			public const int HeaterCooktopThermoFuseNoOkRadioButton = 2130969029;
+			
+			public const int HeaterCooktopThermoFuseOkRadioButton = 2130969030;
+			
+			public const int HeaterWithCooktopLayout = 2130969031;
+			
+			public const int HeaterWithCooktopReadDateButton = 2130969032;
+			
+			public const int HeaterWithCooktopToggleButton = 2130969033;
+			
 			public const int horizontalScrollView1 = 2130968904;
+			
+			public const int HotPlateCertificateNoOkRadioButton = 2130969037;
+			
+			public const int HotPlateCertificateOkRadioButton = 2130969038;
+			
+			public const int HotPlateCO2Luft_EditText = 2130969034;
+			
+			public const int HotPlateCOLuft_EditText = 2130969035;
+			
+			public const int HotPlateCORef_EditText = 2130969036;
+			
+			public const int HotPlateFlameStabilityNoOkRadioButton = 2130969039;
+			
+			public const int HotPlateFlameStabilityOkRadioButton = 2130969040;
+			
+			public const int HotPlateIsCleanedNoOkRadioButton = 2130969041;
+			
+			public const int HotPlateIsCleanedOkRadioButton = 2130969042;
+			
+			public const int HotPlateLayout = 2130969043;
+			
+			public const int HotPlateManufactorSpinner = 2130969044;
+			
+			public const int HotPlateModel_EditText = 2130969045;
+			
+			public const int HotPlateRawMeasureComment_EditText = 2130969046;
+			
+			public const int HotPlateReadDateButton = 2130969047;
+			
+			public const int HotPlateThermoFuseNoOkRadioButton = 2130969048;
+			
+			public const int HotPlateThermoFuseOkRadioButton = 2130969049;
+			
+			public const int HotPlateToggleButton = 2130969050;
 			
 			public const int imageView1 = 2130968905;
 			
 			public const int imgSplashLogo = 2130968906;
 			
+			public const int iv_color = 2130969081;
+			
+			public const int jaltevia_satus_ll_reports = 2130969082;
+			
+			public const int jaltevia_satus_ll_spareparts = 2130969083;
+			
+			public const int jaltevia_satus_tv_reports = 2130969084;
+			
 			public const int linearLayout1 = 2130968907;
 			
 			public const int linearLayout3 = 2130968908;
 			
+			public const int OvenAppliancesLayout = 2130969051;
+			
+			public const int OvenAppliancesToggleButton = 2130969052;
+			
+			public const int panelCarExamination = 2130969085;
+			
+			public const int partNoEditText = 2130969086;
+			
+			public const int PipeApplianceConnectionsNoOkRadioButton = 2130969053;
+			
+			public const int PipeApplianceConnectionsOkRadioButton = 2130969054;
+			
+			public const int PipesComment_EditText = 2130969055;
+			
+			public const int priceEditText = 2130969087;
+			
 			public const int progress = 2130968909;
+			
+			public const int progressBar1 = 2130969088;
+			
+			public const int qtyEditText = 2130969089;
+			
+			public const int RegulatorHoseNoOkRadioButton = 2130969056;
+			
+			public const int RegulatorHoseOkRadioButton = 2130969057;
+			
+			public const int RegulatorOrSwitchNoOkRadioButton = 2130969058;
+			
+			public const int RegulatorOrSwitchOkRadioButton = 2130969059;
 			
 			public const int relativeLayout1 = 2130968910;
 			
@@ -641,11 +965,27 @@ namespace JalsaBex {
 			
 			public const int scrollView1 = 2130968912;
 			
+			public const int SecurityInstructionsNoOkRadioButton = 2130969060;
+			
+			public const int SecurityInstructionsOkRadioButton = 2130969061;
+			
+			public const int select_blue_tooth_device_listview = 2130969090;
+			
+			public const int sokEditText = 2130969091;
+			
 			public const int space1 = 2130968913;
 			
 			public const int space2 = 2130968914;
 			
 			public const int space3 = 2130968915;
+			
+			public const int spare_description = 2130969092;
+			
+			public const int spare_price = 2130969093;
+			
+			public const int spare_quantity = 2130969094;
+			
+			public const int spare_state = 2130969095;
 			
 			public const int SparePartListItemDescriptionTV = 2130968830;
 			
@@ -654,6 +994,44 @@ namespace JalsaBex {
 			public const int SparePartListItemQuantityTV = 2130968832;
 			
 			public const int SparePartListItemStatusTV = 2130968833;
+			
+			public const int stockTvw = 2130969096;
+			
+			public const int SupplyComment_EditText = 2130969062;
+			
+			public const int task_details_button_execute = 2130969118;
+			
+			public const int task_details_layout_operations = 2130969119;
+			
+			public const int task_details_listview_spareparts = 2130969120;
+			
+			public const int task_details_scrollview = 2130969121;
+			
+			public const int task_details_textview_customer = 2130969122;
+			
+			public const int task_details_textview_customer_phone = 2130969123;
+			
+			public const int task_details_textview_job = 2130969124;
+			
+			public const int task_details_textview_product_chassisno = 2130969125;
+			
+			public const int task_details_textview_product_equipmentcode = 2130969126;
+			
+			public const int task_details_textview_product_keyno = 2130969127;
+			
+			public const int task_details_textview_product_name = 2130969128;
+			
+			public const int task_details_textview_start = 2130969129;
+			
+			public const int task_details_textview_start_time = 2130969130;
+			
+			public const int task_details_textview_state = 2130969131;
+			
+			public const int task_details_textview_text = 2130969132;
+			
+			public const int task_details_textview_type_time = 2130969133;
+			
+			public const int task_details_title_text = 2130969134;
 			
 			public const int TaskDetailsChasissNo = 2130968834;
 			
@@ -694,6 +1072,48 @@ namespace JalsaBex {
 			public const int TaskDetailsTopRightLayout = 2130968852;
 			
 			public const int TaskDetailsTypeTV = 2130968853;
+			
+			public const int taskExecute_basisInfo_tv_chassisNo = 2130969097;
+			
+			public const int taskExecute_basisInfo_tv_keyNo = 2130969098;
+			
+			public const int taskExecute_basisInfo_tv_location = 2130969099;
+			
+			public const int taskExecute_bottomBar_bt_createCarExamination = 2130969100;
+			
+			public const int taskExecute_bottomBar_bt_createImage = 2130969101;
+			
+			public const int taskExecute_bottomBar_bt_createSparePart = 2130969102;
+			
+			public const int taskExecute_bottomBar_bt_registerTime = 2130969103;
+			
+			public const int taskExecute_bottomBar_tv_timer = 2130969104;
+			
+			public const int taskExecute_bt_reportCarExamination = 2130969105;
+			
+			public const int taskExecute_imageDisplay_bt_imageToDisplay = 2130969106;
+			
+			public const int taskExecute_operation_panel_ll_operation = 2130969107;
+			
+			public const int taskExecute_operation_panel_tv_operation = 2130969108;
+			
+			public const int taskExecute_relationTask_et_responseDescription = 2130969109;
+			
+			public const int taskExecute_relationTask_tv_customerName = 2130969110;
+			
+			public const int taskExecute_relationTask_tv_customerPhoneNo = 2130969111;
+			
+			public const int taskExecute_relationTask_tv_date = 2130969112;
+			
+			public const int taskExecute_relationTask_tv_description = 2130969113;
+			
+			public const int taskExecute_relationTask_tv_productDescription = 2130969114;
+			
+			public const int taskExecute_relationTask_tv_seqNo = 2130969115;
+			
+			public const int taskExecute_relationTask_tv_time = 2130969116;
+			
+			public const int taskExecute_responsesInfo_tv_descriptionResponse = 2130969117;
 			
 			public const int TaskExecuteAddGasReportBTN = 2130968854;
 			
@@ -779,6 +1199,12 @@ namespace JalsaBex {
 			
 			public const int TaskListTasksLV = 2130968893;
 			
+			public const int tasksLV = 2130969135;
+			
+			public const int text_job_information = 2130969136;
+			
+			public const int text_task_information = 2130969137;
+			
 			public const int textView1 = 2130968916;
 			
 			public const int textView2 = 2130968917;
@@ -786,6 +1212,12 @@ namespace JalsaBex {
 			public const int textView3 = 2130968918;
 			
 			public const int textView4 = 2130968919;
+			
+			public const int Tightness150mbarNoOkRadioButton = 2130969063;
+			
+			public const int Tightness150mbarOkRadioButton = 2130969064;
+			
+			public const int TodosComment_EditText = 2130969065;
 			
 			public const int toolbar = 2130968920;
 			
@@ -801,9 +1233,33 @@ namespace JalsaBex {
 			
 			public const int twoLineListItem1 = 2130968921;
 			
+			public const int txtChassisNo = 2130969138;
+			
+			public const int txtError = 2130969139;
+			
 			public const int txtPassword = 2130968922;
 			
+			public const int txtProductName = 2130969140;
+			
 			public const int txtUserename = 2130968923;
+			
+			public const int txtUsername = 2130969141;
+			
+			public const int UserGuideNoOkRadioButton = 2130969066;
+			
+			public const int UserGuideOkRadioButton = 2130969067;
+			
+			public const int VentilationsComment_EditText = 2130969068;
+			
+			public const int VentsForFridgeNoOkRadioButton = 2130969069;
+			
+			public const int VentsForFridgeOkRadioButton = 2130969070;
+			
+			public const int VentsForHeaterNoOkRadioButton = 2130969071;
+			
+			public const int VentsForHeaterOkRadioButton = 2130969072;
+			
+			public const int webViewReport = 2130969142;
 			
 			static Id() {
 				Android.Runtime.ResourceIdManager.UpdateIdValues();
@@ -816,6 +1272,8 @@ namespace JalsaBex {
 		public class Layout {
 			
 			public const int AddReading = 2131034112;
+			
+			public const int AddSparePartLayout = 2131034129;
 			
 			public const int AddSpareParts = 2131034113;
 			
@@ -833,7 +1291,17 @@ namespace JalsaBex {
 			
 			public const int SelectBlueToothDevice = 2131034120;
 			
+			public const int SimpleListItem1 = 2131034130;
+			
+			public const int SimpleSpinnerDropDownItem = 2131034131;
+			
+			public const int SimpleSpinnerItem = 2131034132;
+			
+			public const int spare_part_list_cell = 2131034134;
+			
 			public const int SparePartListItem = 2131034121;
+			
+			public const int task_list_cell = 2131034135;
 			
 			public const int TaskDetails = 2131034122;
 			
@@ -842,6 +1310,8 @@ namespace JalsaBex {
 			public const int Tasklist = 2131034124;
 			
 			public const int TaskListItem = 2131034125;
+			
+			public const int Tasks = 2131034133;
 			
 			public const int Test = 2131034126;
 			
@@ -859,9 +1329,35 @@ namespace JalsaBex {
 		
 		public class String {
 			
+			public const int accessDenied = 2131099851;
+			
+			public const int addItemsFailed = 2131099852;
+			
+			public const int addItemsSuccess = 2131099853;
+			
 			public const int ApplicationName = 2131099648;
 			
+			public const int BluetoothDeviceNotReady = 2131099820;
+			
+			public const int BluetoothDeviceSendValue = 2131099821;
+			
+			public const int BluetoothDeviceValueCouldNotBeConvertet = 2131099822;
+			
+			public const int Cancel = 2131099823;
+			
+			public const int CancelGasReportConfirm = 2131099824;
+			
 			public const int ChassisNo = 2131099649;
+			
+			public const int Deadline_Short = 2131099825;
+			
+			public const int Error = 2131099826;
+			
+			public const int Expected = 2131099827;
+			
+			public const int GasReportSaved = 2131099828;
+			
+			public const int general_errorSaveToServer = 2131099854;
 			
 			public const int HintOperationResponse = 2131099650;
 			
@@ -1107,6 +1603,20 @@ namespace JalsaBex {
 			
 			public const int LabelUsername = 2131099771;
 			
+			public const int Minutes_Short_Form = 2131099829;
+			
+			public const int MsgBluetoothEnabledFailt = 2131099830;
+			
+			public const int MsgBluetoothEnabledSuccess = 2131099831;
+			
+			public const int MsgNoBluetooth = 2131099832;
+			
+			public const int MsgSelectDeviceSechError = 2131099833;
+			
+			public const int MsgSelectDeviceSeching = 2131099834;
+			
+			public const int No = 2131099835;
+			
 			public const int SpartPartStatus0 = 2131099772;
 			
 			public const int SpartPartStatus1 = 2131099773;
@@ -1123,13 +1633,103 @@ namespace JalsaBex {
 			
 			public const int SpartPartStatus7 = 2131099779;
 			
+			public const int Status_Closed = 2131099836;
+			
+			public const int Status_DriverPay = 2131099837;
+			
+			public const int Status_InstallPart = 2131099838;
+			
+			public const int Status_New = 2131099839;
+			
+			public const int Status_PartInstalled = 2131099840;
+			
+			public const int Status_PartsReceived = 2131099841;
+			
+			public const int Status_PartsRequest = 2131099842;
+			
+			public const int Status_Unknown = 2131099843;
+			
+			public const int stock = 2131099855;
+			
+			public const int task_create_createTask_equipmentcode = 2131099866;
+			
+			public const int task_create_createTask_title = 2131099867;
+			
+			public const int task_details_chassis = 2131099868;
+			
+			public const int task_details_keyno = 2131099869;
+			
+			public const int task_type_battery = 2131099870;
+			
+			public const int task_type_bulb = 2131099871;
+			
+			public const int task_type_climate = 2131099872;
+			
+			public const int task_type_crash = 2131099873;
+			
+			public const int task_type_electronic = 2131099874;
+			
+			public const int task_type_glass = 2131099875;
+			
+			public const int task_type_headlight = 2131099876;
+			
+			public const int task_type_key = 2131099877;
+			
+			public const int task_type_light = 2131099878;
+			
+			public const int task_type_mechanics = 2131099879;
+			
+			public const int task_type_mobile = 2131099880;
+			
+			public const int task_type_other = 2131099881;
+			
+			public const int task_type_overhaling = 2131099882;
+			
+			public const int task_type_paint = 2131099883;
+			
+			public const int task_type_park = 2131099884;
+			
+			public const int task_type_tire = 2131099885;
+			
+			public const int taskExecute_AlertDialogApprove = 2131099856;
+			
+			public const int taskExecute_AlertDialogDeny = 2131099857;
+			
+			public const int taskExecute_AlertDialogMessage = 2131099858;
+			
+			public const int taskExecute_AlertDialogTile = 2131099859;
+			
+			public const int taskExecute_error_save_image_fail = 2131099860;
+			
+			public const int taskExecute_error_save_image_success = 2131099861;
+			
+			public const int taskExecute_error_save_productAttribute = 2131099862;
+			
+			public const int taskExecute_error_save_timeslotResponseDescription = 2131099863;
+			
+			public const int taskExecute_message_save_operationResponse = 2131099864;
+			
+			public const int taskExecute_operation_hint_notes = 2131099865;
+			
+			public const int TaskStateBreak = 2131099844;
+			
+			public const int TaskStateFinished = 2131099845;
+			
+			public const int TaskStateIntervene = 2131099846;
+			
 			public const int TaskStateMissingParts = 2131099780;
 			
 			public const int TaskStateMissingVehicle = 2131099781;
 			
 			public const int TaskStateMissingVehicleAndParts = 2131099782;
 			
+			public const int TaskStatePaused = 2131099847;
+			
 			public const int TaskStateReady = 2131099783;
+			
+			public const int TaskStateReported = 2131099848;
+			
+			public const int TaskStateStarted = 2131099849;
 			
 			public const int TaskStateUnknown = 2131099784;
 			
@@ -1202,6 +1802,8 @@ namespace JalsaBex {
 			public const int promptGasCylinderType = 2131099818;
 			
 			public const int promptManufacturer = 2131099819;
+			
+			public const int Used = 2131099850;
 			
 			static String() {
 				Android.Runtime.ResourceIdManager.UpdateIdValues();

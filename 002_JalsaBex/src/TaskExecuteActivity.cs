@@ -16,6 +16,7 @@ using Android.Text;
 using Java.IO;
 
 using MiteBex;
+using MiteBex.Model;
 using System.IO;
 using JalsaBex.AppCode;
 using Android.Runtime;

@@ -75,7 +75,7 @@ namespace JalsaBex
 
                 try 
                 {
-                    var url = "https://app.updates.example/install/" + AppCode.DataManager.SystemInformation.AppVersion + "/Quaviza.Workshop.apk";
+                    var url = (System.Environment.GetEnvironmentVariable("QUAVIZA_UPDATE_URL") ?? "https://app.updates.example/install/") + AppCode.DataManager.SystemInformation.AppVersion + "/Quaviza.Workshop.apk";
                     var req = new HttpRequestMessage (HttpMethod.Get, url);
 
                     // Register for progress notifications

@@ -42,6 +42,11 @@ namespace MiteBex.Model
         WaterHeater = 3,
         Oven = 4,
         Cooktop = 5,
-        RoomTest = 6
+        RoomTest = 6,
+        Ovens = Oven,
+        CooktopHob = Cooktop,
+        GasCookingEquipment = 7,
+        HotPlate = 8,
+        HeaterCooktop = 9
     }
 }

@@ -33,6 +33,7 @@ namespace MiteBex.Model
         public Job Job { get; set; }
 
         public int Type { get; set; }
+        public int State { get; set; }
 
         /// <summary>
         /// Left out of the serialized JSON when null, rather than sent as an explicit null.

@@ -21,6 +21,14 @@ namespace MiteBex.Model
         InOrder = 4,
         Ordered = 5,
         Reserved = 6,
-        Scanned = 7
+        Scanned = 7,
+        New = 8,
+        PartsRequest = 9,
+        PartsReceived = 10,
+        InstallPart = 11,
+        PartInstalled = 12,
+        DriverPay = 13,
+        Closed = 14,
+        Confirmed = 15
     }    
 }

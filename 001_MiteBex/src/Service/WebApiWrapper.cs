@@ -11,7 +11,7 @@ namespace MiteBex.Service
     /// </summary>
     internal class WebApiWrapper
     {
-        private static string _apiUrl = "https://api.facade.example/v1/";
+        private static string _apiUrl = Environment.GetEnvironmentVariable("QUAVIZA_API_URL") ?? "https://api.facade.example/v1/";
 
         /// <summary>
         /// Executes the specified method of the Quaviza API. The result is returned as a string (Mostly on json format).

@@ -1,7 +1,6 @@
 using System;
 using Android.App;
 using Android.Content;
-using Android.Database.Sqlite;
 using Android.OS;
 using MiteBex;
 using MiteBex.Model;

@@ -1,5 +1,4 @@
 using Android.Graphics;
-using Android.Media;
 using Java.IO;
 
 namespace JalsaBex.AppCode

@@ -22,7 +22,7 @@ namespace JalsaBex.AppCode
                 // null is passed on.
                 var device = intent.GetParcelableExtra("android.bluetooth.device.extra.DEVICE") as BluetoothDevice;
                 // Parent must be set before any broadcast arrives, or this throws.
-                Parent.AddDeviceItem(device);
+                Parent.AddDeviceItem(device, intent.GetShortExtra(BluetoothDevice.ExtraRssi, 0));
             }
         }
     }

@@ -1291,12 +1291,6 @@ namespace JalsaBex {
 			
 			public const int SelectBlueToothDevice = 2131034120;
 			
-			public const int SimpleListItem1 = 2131034130;
-			
-			public const int SimpleSpinnerDropDownItem = 2131034131;
-			
-			public const int SimpleSpinnerItem = 2131034132;
-			
 			public const int spare_part_list_cell = 2131034134;
 			
 			public const int SparePartListItem = 2131034121;

@@ -1,0 +1,26 @@
+// Stand-in for the Android platform (Mono.Android): the text watcher events' arguments.
+using System;
+using System.Collections.Generic;
+
+namespace Android.Text
+{
+    public class TextChangedEventArgs : EventArgs
+    {
+        public TextChangedEventArgs(IEnumerable<char> text, int start, int beforeCount, int afterCount)
+        {
+            Text = text;
+            Start = start;
+            BeforeCount = beforeCount;
+            AfterCount = afterCount;
+        }
+
+        public IEnumerable<char> Text { get; }
+        public int Start { get; }
+        public int BeforeCount { get; }
+        public int AfterCount { get; }
+    }
+
+    public class AfterTextChangedEventArgs : EventArgs
+    {
+    }
+}

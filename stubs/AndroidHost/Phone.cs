@@ -16,7 +16,7 @@ namespace AndroidHost
 {
     public partial class Phone : IDisposable
     {
-        public const string Commands = "screen | type REF TEXT | click REF | check REF | select REF POS | item REF POS | back | dialog yes|no | wait SECONDS | meter TEXT | camera FILE | quit   (REF: #idName or [n])";
+        public const string Commands = "screen | type REF TEXT | key REF KEYS | click REF | check REF | select REF POS | item REF POS | back | dialog yes|no | wait SECONDS | meter TEXT | camera FILE | quit   (REF: #idName or [n])";
 
         // How long the app must stay idle before the screen is shown.
         private const int QuietMs = 100;
@@ -31,11 +31,15 @@ namespace AndroidHost
             app = Assembly.Load("JalsaBex");
             main = new ActivityThread(dataDir, app);
             main.OtherApps[Intent.ActionDial] = typeof(Dialer);
+            main.OtherApps[Android.Bluetooth.BluetoothAdapter.ActionRequestEnable] = typeof(BluetoothSwitch);
+            main.OtherApps[Android.Provider.MediaStore.ActionImageCapture] = typeof(Camera);
+            main.OtherApps[Intent.ActionView] = typeof(PackageInstaller);
+            CameraFile = null;
         }
 
         // The reading the analyser will send, and the picture the camera will deliver.
         public string Meter { get; private set; }
-        public string CameraFile { get; private set; }
+        public string CameraFile { get => Camera.Picture; private set => Camera.Picture = value; }
 
         // Starts the activity the app marks as its launcher, as tapping its icon does.
         public string Start()
@@ -64,9 +68,22 @@ namespace AndroidHost
                             field.Text = text;
                         });
                         break;
+                    // type replaces the text at once, as a paste or a scanner does; key presses KEYS one at a time (\n is Enter), as a hardware keyboard does.
+                    case "key":
+                        var input = Find<EditText>(parts, 3);
+                        Run(() => input.RequestFocus());
+                        foreach (var key in parts[2].Replace("\\n", "\n"))
+                            Run(() => input.PressKey(key));
+                        break;
+                    // A tap on a field gives it the focus before its click listeners run.
                     case "click":
                         var view = Find<View>(parts, 2);
-                        Run(() => view.PerformClick());
+                        Run(() =>
+                        {
+                            if (view is EditText)
+                                view.RequestFocus();
+                            view.PerformClick();
+                        });
                         break;
                     case "check":
                         var button = Find<CompoundButton>(parts, 2);
@@ -100,9 +117,11 @@ namespace AndroidHost
                         break;
                     case "meter":
                         Meter = commandLine.Trim().Substring(5).Trim().Replace("\\n", "\n");
+                        Android.Bluetooth.BluetoothAdapter.DefaultAdapter.Analyser.Peripheral.Reading = Meter;
                         break;
                     case "camera":
-                        CameraFile = Path.GetFullPath(commandLine.Trim().Substring(6).Trim());
+                        var picture = Path.GetFullPath(commandLine.Trim().Substring(6).Trim());
+                        CameraFile = File.Exists(picture) ? picture : throw new ArgumentException("No file " + picture);
                         break;
                     default:
                         throw new ArgumentException("Unknown command. Commands: " + Commands);
@@ -138,12 +157,33 @@ namespace AndroidHost
                 else if (quiet.ElapsedMilliseconds >= QuietMs)
                 {
                     var now = Cpu();
-                    if (now - cpu < QuietMs / 4)
+                    if (now - cpu < QuietMs / 4 && Runnable() == 0)
                         return;
                     quiet.Restart();
                     cpu = now;
                 }
             }
+        }
+
+        // Threads of this process waiting for a CPU besides this one (Linux /proc): work not done yet, though a busy machine has not run it.
+        private static int Runnable()
+        {
+            if (!Directory.Exists("/proc/self/task"))
+                return 0;
+            var n = 0;
+            foreach (var task in Directory.GetDirectories("/proc/self/task"))
+            {
+                try
+                {
+                    var stat = File.ReadAllText(Path.Combine(task, "stat"));
+                    if (stat[stat.LastIndexOf(')') + 2] == 'R')
+                        n++;
+                }
+                catch (IOException)
+                {
+                }
+            }
+            return n - 1;
         }
 
         private static double Cpu()

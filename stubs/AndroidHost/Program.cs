@@ -20,15 +20,18 @@ namespace AndroidHost
                 }
             }
             var phone = new Phone(data, locale);
-            Console.Write(phone.Start());
+            // What the app itself writes to the console is its log (logcat), not the screen.
+            var screen = Console.Out;
+            Console.SetOut(Console.Error);
+            screen.Write(phone.Start());
             string line;
             while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
             {
                 if (line.Trim().Length == 0)
                     continue;
                 if (Console.IsInputRedirected)
-                    Console.WriteLine("> " + line);
-                Console.Write(phone.Execute(line));
+                    screen.WriteLine("> " + line);
+                screen.Write(phone.Execute(line));
             }
             // The app's own threads may still run; the phone goes off with them.
             Environment.Exit(0);

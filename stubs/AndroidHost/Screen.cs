@@ -123,6 +123,12 @@ namespace AndroidHost
                 case ProgressBar p:
                     s.Append(" progress ").Append(p.Progress).Append('/').Append(p.Max);
                     break;
+                case ImageView i when i.Bitmap != null:
+                    s.Append(" bitmap ").Append(i.Bitmap.Width).Append('x').Append(i.Bitmap.Height);
+                    break;
+                case WebView w when w.PageText != null:
+                    s.Append(' ').Append(Quote(w.PageText, indent));
+                    break;
             }
             if (view.ContentDescription != null)
                 s.Append(' ').Append(Quote(view.ContentDescription, indent));

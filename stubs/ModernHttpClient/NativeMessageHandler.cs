@@ -1,6 +1,9 @@
-// Stand-in for the ModernHttpClient package: an HttpClientHandler with the members the app names.
-using System;
+// Stand-in for the ModernHttpClient package: an HttpClientHandler that reports download progress while a response body is read.
+using System.Collections.Concurrent;
+using System.IO;
 using System.Net.Http;
+using System.Threading;
+using System.Threading.Tasks;
 
 namespace ModernHttpClient
 {
@@ -8,11 +11,73 @@ namespace ModernHttpClient
 
     public class NativeMessageHandler : HttpClientHandler
     {
+        private readonly ConcurrentDictionary<HttpRequestMessage, ProgressDelegate> progress = new ConcurrentDictionary<HttpRequestMessage, ProgressDelegate>();
+
         public bool DisableCaching { get; set; }
 
         public void RegisterForProgress(HttpRequestMessage request, ProgressDelegate callback)
         {
-            throw new NotImplementedException();
+            progress[request] = callback;
+        }
+
+        protected override async Task<HttpResponseMessage> SendAsync(HttpRequestMessage request, CancellationToken cancellationToken)
+        {
+            var response = await base.SendAsync(request, cancellationToken).ConfigureAwait(false);
+            if (progress.TryRemove(request, out var callback))
+            {
+                var content = response.Content;
+                var body = new ProgressStream(await content.ReadAsStreamAsync(cancellationToken).ConfigureAwait(false), callback, content.Headers.ContentLength ?? -1);
+                response.Content = new StreamContent(body);
+                foreach (var header in content.Headers)
+                    response.Content.Headers.TryAddWithoutValidation(header.Key, header.Value);
+            }
+            return response;
+        }
+
+        // Calls back after each read with the bytes just read, all read so far and the length the server announced (-1 if none).
+        private sealed class ProgressStream : Stream
+        {
+            private readonly Stream inner;
+            private readonly ProgressDelegate callback;
+            private readonly long expected;
+            private long total;
+
+            public ProgressStream(Stream inner, ProgressDelegate callback, long expected)
+            {
+                this.inner = inner;
+                this.callback = callback;
+                this.expected = expected;
+            }
+
+            private int Report(int read)
+            {
+                if (read > 0)
+                    callback(read, total += read, expected);
+                return read;
+            }
+
+            public override int Read(byte[] buffer, int offset, int count) => Report(inner.Read(buffer, offset, count));
+
+            public override async Task<int> ReadAsync(byte[] buffer, int offset, int count, CancellationToken cancellationToken) => Report(await inner.ReadAsync(buffer, offset, count, cancellationToken).ConfigureAwait(false));
+
+            public override async ValueTask<int> ReadAsync(System.Memory<byte> buffer, CancellationToken cancellationToken = default) => Report(await inner.ReadAsync(buffer, cancellationToken).ConfigureAwait(false));
+
+            public override bool CanRead => true;
+            public override bool CanSeek => false;
+            public override bool CanWrite => false;
+            public override long Length => throw new System.NotSupportedException();
+            public override long Position { get => total; set => throw new System.NotSupportedException(); }
+            public override void Flush() { }
+            public override long Seek(long offset, SeekOrigin origin) => throw new System.NotSupportedException();
+            public override void SetLength(long value) => throw new System.NotSupportedException();
+            public override void Write(byte[] buffer, int offset, int count) => throw new System.NotSupportedException();
+
+            protected override void Dispose(bool disposing)
+            {
+                if (disposing)
+                    inner.Dispose();
+                base.Dispose(disposing);
+            }
         }
     }
 

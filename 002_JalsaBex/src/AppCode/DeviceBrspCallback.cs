@@ -64,7 +64,7 @@ namespace JalsaBex.AppCode
             }
 
             //check if full json string received
-            if (start.EndsWith("\0\0\0\0\0\0"))
+            if (start.EndsWith("\0\0\0\0\0\0", StringComparison.Ordinal))
             {
                 // A terminator with nothing buffered raises no event, so repeated terminators are
                 // harmless.

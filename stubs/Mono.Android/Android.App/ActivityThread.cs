@@ -85,6 +85,8 @@ namespace Android.App
                     return false;
                 action = queue.Dequeue();
             }
+            var outer = SynchronizationContext.Current;
+            SynchronizationContext.SetSynchronizationContext(context ??= new MainContext(this));
             try
             {
                 action();
@@ -103,7 +105,26 @@ namespace Android.App
                 Dialogs.Clear();
                 receivers.Clear();
             }
+            finally
+            {
+                SynchronizationContext.SetSynchronizationContext(outer);
+            }
             return true;
+        }
+
+        // Code on the main thread sees the UI context, as Xamarin sets on the looper: its awaits resume on the main thread.
+        private MainContext context;
+
+        private sealed class MainContext : SynchronizationContext
+        {
+            private readonly ActivityThread main;
+
+            internal MainContext(ActivityThread main)
+            {
+                this.main = main;
+            }
+
+            public override void Post(SendOrPostCallback d, object state) => main.Post(() => d(state));
         }
 
         // The process ends: nothing more runs on its main thread.

@@ -73,6 +73,16 @@ namespace Android.Views
             return true;
         }
 
+        // A hardware key, on its way down or up: the key listener hears of it first and has consumed it unless it clears Handled (Xamarin's default is true).
+        internal bool DispatchKey()
+        {
+            if (KeyPress == null)
+                return false;
+            var args = new KeyEventArgs { Handled = true };
+            KeyPress(this, args);
+            return args.Handled;
+        }
+
         internal void OnFocusChanged(bool hasFocus)
         {
             FocusChange?.Invoke(this, new FocusChangeEventArgs(hasFocus));

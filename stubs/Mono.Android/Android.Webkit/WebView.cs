@@ -1,5 +1,10 @@
-// Stand-in for the Android platform (Mono.Android): WebView keeps its settings and clients; loading pages comes with the report job.
+// Stand-in for the Android platform (Mono.Android): WebView fetches a page over HTTP and keeps its text for the screen; settings and clients are kept; there is no script engine.
 using System;
+using System.Collections.Generic;
+using System.Net;
+using System.Net.Http;
+using System.Text.RegularExpressions;
+using System.Threading.Tasks;
 using Android.Content;
 using Android.Views;
 
@@ -26,6 +31,8 @@ namespace Android.Webkit
 
     public class WebView : ViewGroup
     {
+        private static readonly HttpClient Http = new HttpClient();
+
         public WebView(Context context) : base(context)
         {
         }
@@ -33,6 +40,11 @@ namespace Android.Webkit
         public WebSettings Settings { get; } = new WebSettings();
         internal WebViewClient Client;
         internal WebChromeClient ChromeClient;
+
+        // The loaded page's text (tags stripped) and the scripts the app asked to run.
+        internal string Url;
+        internal string PageText;
+        internal readonly List<string> Scripts = new List<string>();
 
         public void SetWebViewClient(WebViewClient client)
         {
@@ -48,8 +60,43 @@ namespace Android.Webkit
         {
         }
 
-        public void LoadUrl(string url) => throw new NotImplementedException();
+        // Loads in the background; the page shows once it has come, whatever its status; a network failure shows its error instead.
+        public void LoadUrl(string url)
+        {
+            Url = url;
+            PageText = null;
+            Task.Run(async () =>
+            {
+                string text;
+                try
+                {
+                    using (var response = await Http.GetAsync(url))
+                        text = Text(await response.Content.ReadAsStringAsync());
+                }
+                catch (Exception e)
+                {
+                    text = "Websiden er ikke tilgængelig\n" + e.Message;
+                }
+                Context.Main.Post(() =>
+                {
+                    if (Url == url)
+                        PageText = text;
+                });
+            });
+        }
 
-        public void EvaluateJavascript(string script, IValueCallback resultCallback) => throw new NotImplementedException();
+        public void EvaluateJavascript(string script, IValueCallback resultCallback)
+        {
+            Scripts.Add(script);
+            Context.Main.Post(() => resultCallback?.OnReceiveValue(null));
+        }
+
+        private static string Text(string html)
+        {
+            html = Regex.Replace(html, @"<(head|script|style)\b.*?</\1\s*>", "", RegexOptions.Singleline | RegexOptions.IgnoreCase);
+            html = Regex.Replace(html, @"<(br|/p|/h\d|/div|/li|/tr|/title)\b[^>]*>", "\n", RegexOptions.IgnoreCase);
+            html = WebUtility.HtmlDecode(Regex.Replace(html, "<[^>]*>", ""));
+            return Regex.Replace(html, @"[ \t]*\n\s*", "\n").Trim();
+        }
     }
 }

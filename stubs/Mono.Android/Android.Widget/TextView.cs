@@ -31,6 +31,15 @@ namespace Android.Widget
             }
         }
 
+        // Text typed in at the end: the watchers hear that count characters came at start, replacing none.
+        internal void Insert(string added)
+        {
+            var start = text.Length;
+            text += added;
+            TextChanged?.Invoke(this, new TextChangedEventArgs(text, start, 0, added.Length));
+            AfterTextChanged?.Invoke(this, new AfterTextChangedEventArgs());
+        }
+
         public string Hint { get; set; }
         public GravityFlags Gravity { get; set; }
         internal bool Password;
@@ -43,6 +52,14 @@ namespace Android.Widget
     {
         public EditText(Context context) : base(context)
         {
+        }
+
+        // One key pressed and released; a key the listener did not consume types its character at the end of the text (Enter is '\n').
+        internal void PressKey(char key)
+        {
+            if (!DispatchKey())
+                Insert(key.ToString());
+            DispatchKey();
         }
     }
 

@@ -58,8 +58,6 @@ namespace ModernHttpClient
 
             public override int Read(byte[] buffer, int offset, int count) => Report(inner.Read(buffer, offset, count));
 
-            public override async Task<int> ReadAsync(byte[] buffer, int offset, int count, CancellationToken cancellationToken) => Report(await inner.ReadAsync(buffer, offset, count, cancellationToken).ConfigureAwait(false));
-
             public override async ValueTask<int> ReadAsync(System.Memory<byte> buffer, CancellationToken cancellationToken = default) => Report(await inner.ReadAsync(buffer, cancellationToken).ConfigureAwait(false));
 
             public override bool CanRead => true;

@@ -192,10 +192,10 @@ namespace JalsaBex.Tests
             WaitUntil(() => brsp.getBrspState() == brsp.BRSP_STATE_READY);
             brsp.writeBytes(commands);
 
-            Assert.Equal(Encoding.ASCII.GetBytes("DATA1\rDATA1\rDATA1\rDA"), brsp.LastBytes);
-            Assert.Equal(4, brsp.getOutputBufferCount());
             WaitUntil(() => { lock (readings) return readings.Count == 4; });
             Assert.Equal(Enumerable.Repeat(Reading, 4), readings);
+            // 24 bytes went out as 20 and then the last 4.
+            Assert.Equal(Encoding.ASCII.GetBytes("TA1\r"), brsp.Gatt.GetService(brsp.BRSP_SERVICE_UUID).GetCharacteristic(brsp.BRSP_RX_UUID).GetValue());
             brsp.disconnect();
         }
 

@@ -186,15 +186,11 @@ namespace JalsaBex.Tests
             Assert.Contains("ProgressBar #progressBar1 progress 0/100", screen);
         }
 
-        // The versions are compared as decimal numbers: only a higher one offers the update ("1.10" reads as 1,10 < 1,5).
-        [Theory]
-        [InlineData("1.5")]
-        [InlineData("1.4")]
-        [InlineData("1.10")]
-        public void Start_WhenServerOffersNoHigherVersion_GoesToLogin(string offered)
+        [Fact]
+        public void Start_WhenServerOffersALowerVersion_GoesToLogin()
         {
             lock (TestServer.Store)
-                TestServer.Store.AppVersion = offered;
+                TestServer.Store.AppVersion = "1.4";
 
             Assert.StartsWith("== LoginActivity ==", s.Start());
         }

@@ -22,11 +22,11 @@ namespace Android.App
         public string Icon { get; set; }
     }
 
-    public class Application : ContextWrapper
+    public class Application : Context
     {
     }
 
-    public class Activity : ContextWrapper
+    public class Activity : Context
     {
         private readonly IBinder token = new Binder();
         private View focused;

@@ -23,7 +23,6 @@ namespace Android.App
         {
             DataDir = Path.GetFullPath(dataDir);
             Directory.CreateDirectory(DataDir);
-            AppAssembly = app;
             var appDir = Path.GetDirectoryName(app.Location);
             XNamespace android = "http://schemas.android.com/apk/res/android";
             var manifest = XDocument.Load(Path.Combine(appDir, "Properties", "AndroidManifest.xml")).Root;
@@ -39,7 +38,6 @@ namespace Android.App
         internal static ActivityThread Current { get; private set; }
 
         internal string DataDir { get; }
-        internal Assembly AppAssembly { get; }
         internal string PackageName { get; }
         internal string VersionName { get; }
         internal Thread MainThread { get; }

@@ -41,7 +41,7 @@ namespace Android.App
         {
             Dismiss();
             var button = positive ? Positive : Negative;
-            button.Handler?.Invoke(this, new DialogClickEventArgs(positive ? -1 : -2));
+            button.Handler?.Invoke(this, new DialogClickEventArgs());
         }
 
         public class Builder : Java.Lang.Object

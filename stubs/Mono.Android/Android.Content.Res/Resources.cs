@@ -39,8 +39,8 @@ namespace Android.Content.Res
                 {
                     var name = (string)e.Attribute("name");
                     if (e.Name.LocalName == "string")
-                        strings[name] = Unescape(e.Value);
-                    else if (e.Name.LocalName == "string-array" || e.Name.LocalName == "array")
+                        strings[name] = Regex.Replace(e.Value.Trim(), @"\s+", " ");
+                    else if (e.Name.LocalName == "string-array")
                         arrays[name] = e.Elements("item").Select(i => i.Value).ToArray();
                 }
             }
@@ -95,16 +95,6 @@ namespace Android.Content.Res
             if (names.TryGetValue(id, out var n) && n.StartsWith(type + "/"))
                 return n.Substring(type.Length + 1);
             throw new NotFoundException("Resource ID #0x" + id.ToString("x"));
-        }
-
-        private static string Unescape(string s)
-        {
-            s = s.Trim();
-            if (s.Length > 1 && s[0] == '"' && s[s.Length - 1] == '"')
-                s = s.Substring(1, s.Length - 2);
-            else
-                s = Regex.Replace(s, @"\s+", " ");
-            return Regex.Replace(s, @"\\(.)", m => m.Groups[1].Value == "n" ? "\n" : m.Groups[1].Value == "t" ? "\t" : m.Groups[1].Value);
         }
 
         public class NotFoundException : Java.Lang.RuntimeException

@@ -1,4 +1,4 @@
-// Stand-in for the Android platform (Mono.Android): Context and ContextWrapper, served by the app process (ActivityThread).
+// Stand-in for the Android platform (Mono.Android): Context, served by the app process (ActivityThread).
 using System;
 using Android.App;
 using Android.Content.PM;
@@ -43,9 +43,5 @@ namespace Android.Content
         {
             Main.UnregisterReceiver(receiver);
         }
-    }
-
-    public class ContextWrapper : Context
-    {
     }
 }

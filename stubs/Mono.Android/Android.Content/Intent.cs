@@ -38,8 +38,6 @@ namespace Android.Content
 
         public string Action { get; set; }
         public Android.Net.Uri Data { get; private set; }
-        public string Type { get; private set; }
-        public ActivityFlags Flags { get; private set; }
 
         public Intent PutExtra(string name, IParcelable value)
         {
@@ -60,15 +58,10 @@ namespace Android.Content
         public Intent SetDataAndType(Android.Net.Uri data, string type)
         {
             Data = data;
-            Type = type;
             return this;
         }
 
-        public Intent AddFlags(ActivityFlags flags)
-        {
-            Flags |= flags;
-            return this;
-        }
+        public Intent AddFlags(ActivityFlags flags) => this;
 
         public override string ToString() => "Intent { " + (Action != null ? "act=" + Action + " " : "") + (Data != null ? "dat=" + Data + " " : "") + (Component != null ? "cmp=" + Component.Name + " " : "") + "}";
     }
@@ -102,12 +95,6 @@ namespace Android.Content
 
     public class DialogClickEventArgs : EventArgs
     {
-        public DialogClickEventArgs(int which)
-        {
-            Which = which;
-        }
-
-        public int Which { get; }
     }
 
     public interface ISharedPreferences

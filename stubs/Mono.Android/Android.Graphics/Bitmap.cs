@@ -57,8 +57,6 @@ namespace Android.Graphics
         // Null when the file is missing or no image, as on Android; a sample size takes every n-th pixel each way (n rounded down to a power of 2).
         public static Bitmap DecodeFile(string pathName, Options opts)
         {
-            if (opts != null && opts.InJustDecodeBounds)
-                return null;
             var decoded = SKBitmap.Decode(pathName);
             if (decoded == null)
                 return null;

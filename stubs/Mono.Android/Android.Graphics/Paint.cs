@@ -3,18 +3,16 @@ namespace Android.Graphics
 {
     public struct Color
     {
-        public Color(int r, int g, int b, int a)
+        public Color(int r, int g, int b)
         {
             R = (byte)r;
             G = (byte)g;
             B = (byte)b;
-            A = (byte)a;
         }
 
         public byte R { get; }
         public byte G { get; }
         public byte B { get; }
-        public byte A { get; }
     }
 
     public class Paint : Java.Lang.Object
@@ -23,7 +21,7 @@ namespace Android.Graphics
 
         public void SetARGB(int a, int r, int g, int b)
         {
-            Color = new Color(r, g, b, a);
+            Color = new Color(r, g, b);
         }
     }
 

@@ -37,15 +37,7 @@ namespace Android.Views
         private View Create(XElement e)
         {
             var res = context.Resources;
-            if (e.Name.LocalName == "include")
-            {
-                var layout = (string)e.Attribute("layout");
-                var included = Create(res.Layout(res.GetIdentifier(layout.Substring(layout.IndexOf('/') + 1), "layout", null)));
-                Apply(included, e, res);
-                return included;
-            }
-            var name = e.Name.LocalName.Substring(e.Name.LocalName.LastIndexOf('.') + 1);
-            if (!classes.TryGetValue(name, out var type))
+            if (!classes.TryGetValue(e.Name.LocalName, out var type))
                 throw new Java.Lang.RuntimeException("Binary XML file line #" + ((IXmlLineInfo)e).LineNumber + ": Error inflating class " + e.Name.LocalName);
             var view = (View)Activator.CreateInstance(type, context);
             Apply(view, e, res);
@@ -65,30 +57,26 @@ namespace Android.Views
                     case "text": ((TextView)view).Text = res.Text(v); break;
                     case "hint": ((TextView)view).Hint = res.Text(v); break;
                     case "inputType": ((TextView)view).Password = v.Contains("Password"); break;
-                    case "visibility": view.Visibility = v == "gone" ? ViewStates.Gone : v == "invisible" ? ViewStates.Invisible : ViewStates.Visible; break;
+                    case "visibility": view.Visibility = v == "gone" ? ViewStates.Gone : ViewStates.Visible; break;
                     case "orientation": ((LinearLayout)view).Orientation = v == "vertical" ? Orientation.Vertical : Orientation.Horizontal; break;
-                    case "checked": ((CompoundButton)view).Checked = v == "true"; break;
                     case "layout_width": view.LayoutParameters = new ViewGroup.LayoutParams(Size(v, res), view.LayoutParameters?.Height ?? ViewGroup.LayoutParams.WrapContent); break;
                     case "layout_height": view.LayoutParameters = new ViewGroup.LayoutParams(view.LayoutParameters?.Width ?? ViewGroup.LayoutParams.WrapContent, Size(v, res)); break;
                     case "padding": view.PaddingTop = view.PaddingBottom = Size(v, res); break;
-                    case "paddingTop": view.PaddingTop = Size(v, res); break;
-                    case "paddingBottom": view.PaddingBottom = Size(v, res); break;
-                    case "dividerHeight": ((ListView)view).DividerHeight = Size(v, res); break;
                     case "contentDescription": view.ContentDescription = res.Text(v); break;
                     case "entries": ((Spinner)view).Adapter = new ArrayAdapter(view.Context, Android.Resource.Layout.SimpleSpinnerItem, res.StringArray(v.Substring(v.IndexOf('/') + 1))); break;
                 }
             }
         }
 
-        // "match_parent", "wrap_content", or a dimension in dp, sp or px.
+        // "match_parent", "wrap_content", or a dimension in dp.
         private static int Size(string value, Resources res)
         {
-            if (value == "match_parent" || value == "fill_parent")
+            if (value == "match_parent")
                 return ViewGroup.LayoutParams.MatchParent;
             if (value == "wrap_content")
                 return ViewGroup.LayoutParams.WrapContent;
             var number = float.Parse(new string(value.TakeWhile(c => char.IsDigit(c) || c == '.').ToArray()), System.Globalization.CultureInfo.InvariantCulture);
-            return (int)(value.EndsWith("px") ? number : number * res.DisplayMetrics.Density + 0.5f);
+            return (int)(number * res.DisplayMetrics.Density + 0.5f);
         }
     }
 }

@@ -10,7 +10,6 @@ namespace Android.Views
     public enum ViewStates
     {
         Visible = 0,
-        Invisible = 4,
         Gone = 8,
     }
 
@@ -24,8 +23,6 @@ namespace Android.Views
     public enum MeasureSpecMode
     {
         Unspecified = 0,
-        Exactly = 1073741824,
-        AtMost = -2147483648,
     }
 
     public class View : Java.Lang.Object
@@ -99,16 +96,10 @@ namespace Android.Views
 
         internal virtual View FindViewTraversal(int id) => id == Id ? this : null;
 
+        // Only unspecified specs are asked for: the view takes the height it wants.
         public void Measure(int widthMeasureSpec, int heightMeasureSpec)
         {
-            var size = MeasureSpec.GetSize(heightMeasureSpec);
-            var wanted = LayoutParameters != null && LayoutParameters.Height >= 0 ? LayoutParameters.Height : PaddingTop + ContentHeight() + PaddingBottom;
-            switch ((MeasureSpecMode)(heightMeasureSpec & unchecked((int)0xC0000000)))
-            {
-                case MeasureSpecMode.Exactly: MeasuredHeight = size; break;
-                case MeasureSpecMode.AtMost: MeasuredHeight = Math.Min(size, wanted); break;
-                default: MeasuredHeight = wanted; break;
-            }
+            MeasuredHeight = LayoutParameters != null && LayoutParameters.Height >= 0 ? LayoutParameters.Height : PaddingTop + ContentHeight() + PaddingBottom;
         }
 
         // The height the view's content needs; a plain view has none.
@@ -117,8 +108,6 @@ namespace Android.Views
         public static class MeasureSpec
         {
             public static int MakeMeasureSpec(int size, MeasureSpecMode mode) => (size & 0x3FFFFFFF) | (int)mode;
-
-            internal static int GetSize(int measureSpec) => measureSpec & 0x3FFFFFFF;
         }
 
         public class FocusChangeEventArgs : EventArgs

@@ -1,4 +1,4 @@
-// Stand-in for the Android platform (Mono.Android): WebView fetches a page over HTTP and keeps its text for the screen; settings and clients are kept; there is no script engine.
+// Stand-in for the Android platform (Mono.Android): WebView fetches a page over HTTP and keeps its text for the screen; settings and clients are kept; there is no script engine (scripts are only recorded).
 using System;
 using System.Collections.Generic;
 using System.Net;
@@ -38,22 +38,24 @@ namespace Android.Webkit
         }
 
         public WebSettings Settings { get; } = new WebSettings();
-        internal WebViewClient Client;
-        internal WebChromeClient ChromeClient;
 
-        // The loaded page's text (tags stripped) and the scripts the app asked to run.
+        // The loaded page's text (tags stripped).
         internal string Url;
         internal string PageText;
+
+        // The plain clients the app sets are kept; they change nothing.
+        internal WebViewClient WebViewClient;
+        internal WebChromeClient WebChromeClient;
         internal readonly List<string> Scripts = new List<string>();
 
         public void SetWebViewClient(WebViewClient client)
         {
-            Client = client;
+            WebViewClient = client;
         }
 
         public void SetWebChromeClient(WebChromeClient client)
         {
-            ChromeClient = client;
+            WebChromeClient = client;
         }
 
         public void ClearCache(bool includeDiskFiles)

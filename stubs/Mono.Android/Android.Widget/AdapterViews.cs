@@ -28,45 +28,35 @@ namespace Android.Widget
         {
             if (ItemClick == null)
                 return false;
-            ItemClick(this, new ItemClickEventArgs(this, view, position, id));
+            ItemClick(this, new ItemClickEventArgs(position, id));
             return true;
         }
 
         internal void OnItemSelected(int position)
         {
-            ItemSelected?.Invoke(this, new ItemSelectedEventArgs(this, null, position, RawAdapter.GetItemId(position)));
+            ItemSelected?.Invoke(this, new ItemSelectedEventArgs(position));
         }
 
         public class ItemClickEventArgs : EventArgs
         {
-            public ItemClickEventArgs(AdapterView parent, View view, int position, long id)
+            public ItemClickEventArgs(int position, long id)
             {
-                Parent = parent;
-                View = view;
                 Position = position;
                 Id = id;
             }
 
-            public AdapterView Parent { get; }
-            public View View { get; }
             public int Position { get; }
             public long Id { get; }
         }
 
         public class ItemSelectedEventArgs : EventArgs
         {
-            public ItemSelectedEventArgs(AdapterView parent, View view, int position, long id)
+            public ItemSelectedEventArgs(int position)
             {
-                Parent = parent;
-                View = view;
                 Position = position;
-                Id = id;
             }
 
-            public AdapterView Parent { get; }
-            public View View { get; }
             public int Position { get; }
-            public long Id { get; }
         }
     }
 
@@ -80,7 +70,7 @@ namespace Android.Widget
 
         internal override IAdapter RawAdapter => Adapter;
 
-        public int DividerHeight { get; set; } = 1;
+        public int DividerHeight { get; } = 1;
     }
 
     public class Spinner : AdapterView

@@ -53,11 +53,9 @@ namespace Android.Widget
 
         public static ArrayAdapter CreateFromResource(Context context, int textArrayResId, int textViewResId) => new ArrayAdapter(context, textViewResId, context.Resources.GetStringArray(textArrayResId));
 
-        public int DropDownViewResource { get; private set; }
-
+        // The screen lists a spinner's items as text, so the drop-down layout changes nothing.
         public void SetDropDownViewResource(int resource)
         {
-            DropDownViewResource = resource;
         }
 
         public override int Count => Items.Count;

@@ -1,4 +1,4 @@
-// Stand-in for the Android platform (Mono.Android): layouts and simple widgets (LinearLayout, RadioGroup, RelativeLayout, FrameLayout, ScrollView, Space, ImageView, ImageButton, ProgressBar).
+// Stand-in for the Android platform (Mono.Android): layouts and simple widgets (LinearLayout, RadioGroup, RelativeLayout, ScrollView, Space, ImageView, ImageButton, ProgressBar).
 using System;
 using System.Linq;
 using Android.Content;
@@ -29,9 +29,14 @@ namespace Android.Widget
             return Enumerable.Range(0, ChildCount).Select(GetChildAt).Where(c => c.Visibility != ViewStates.Gone).Select(Measured).DefaultIfEmpty(0).Max();
         }
 
-        public new class LayoutParams : MarginLayoutParams
+        public new class LayoutParams : ViewGroup.LayoutParams
         {
             public LayoutParams(int width, int height) : base(width, height)
+            {
+            }
+
+            // Margins change no height the app measures.
+            public void SetMargins(int left, int top, int right, int bottom)
             {
             }
         }
@@ -62,24 +67,15 @@ namespace Android.Widget
         }
     }
 
-    public class FrameLayout : ViewGroup
-    {
-        public FrameLayout(Context context) : base(context)
-        {
-        }
-    }
-
-    public class ScrollView : FrameLayout
+    public class ScrollView : ViewGroup
     {
         public ScrollView(Context context) : base(context)
         {
         }
 
-        public int ScrollY { get; private set; }
-
+        // The screen shows every view, so scrolling changes nothing on it.
         public void ScrollTo(int x, int y)
         {
-            ScrollY = y;
         }
     }
 

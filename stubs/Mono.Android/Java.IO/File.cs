@@ -31,7 +31,7 @@ namespace Java.IO
                 Directory.CreateDirectory(path);
                 return true;
             }
-            catch (IOException)
+            catch (System.IO.IOException)
             {
                 return false;
             }
@@ -49,7 +49,7 @@ namespace Java.IO
                     return false;
                 return true;
             }
-            catch (IOException)
+            catch (System.IO.IOException)
             {
                 return false;
             }
@@ -58,12 +58,7 @@ namespace Java.IO
         public override string ToString() => path;
     }
 
-    public class IOException : Java.Lang.Exception
-    {
-        public IOException(string message) : base(message) { }
-    }
-
-    public class UnsupportedEncodingException : IOException
+    public class UnsupportedEncodingException : Java.Lang.Exception
     {
         public UnsupportedEncodingException(string message) : base(message) { }
     }

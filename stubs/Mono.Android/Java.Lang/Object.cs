@@ -20,19 +20,14 @@ namespace Java.Lang
         }
     }
 
-    public class Throwable : System.Exception
+    public class Exception : System.Exception
     {
-        public Throwable(string message) : base(message) { }
+        public Exception(string message) : base(message) { }
 
         public void PrintStackTrace()
         {
             Console.Error.WriteLine(this);
         }
-    }
-
-    public class Exception : Throwable
-    {
-        public Exception(string message) : base(message) { }
     }
 
     public class RuntimeException : Exception
@@ -65,9 +60,6 @@ namespace Java.Lang
         }
 
         public int IntValue() => value;
-        public override string ToString() => value.ToString();
-        public override bool Equals(object obj) => obj is Integer i && i.value == value;
-        public override int GetHashCode() => value;
 
         private IConvertible C => value;
         TypeCode IConvertible.GetTypeCode() => TypeCode.Int32;

@@ -34,12 +34,8 @@ namespace AndroidHost
             main.OtherApps[Android.Bluetooth.BluetoothAdapter.ActionRequestEnable] = typeof(BluetoothSwitch);
             main.OtherApps[Android.Provider.MediaStore.ActionImageCapture] = typeof(Camera);
             main.OtherApps[Intent.ActionView] = typeof(PackageInstaller);
-            CameraFile = null;
+            Camera.Picture = null;
         }
-
-        // The reading the analyser will send, and the picture the camera will deliver.
-        public string Meter { get; private set; }
-        public string CameraFile { get => Camera.Picture; private set => Camera.Picture = value; }
 
         // Starts the activity the app marks as its launcher, as tapping its icon does.
         public string Start()
@@ -116,12 +112,11 @@ namespace AndroidHost
                             main.RunOne(Math.Max(1, (int)(seconds * 1000 - clock.ElapsedMilliseconds)));
                         break;
                     case "meter":
-                        Meter = commandLine.Trim().Substring(5).Trim().Replace("\\n", "\n");
-                        Android.Bluetooth.BluetoothAdapter.DefaultAdapter.Analyser.Peripheral.Reading = Meter;
+                        Android.Bluetooth.BluetoothAdapter.DefaultAdapter.Analyser.Peripheral.Reading = commandLine.Trim().Substring(5).Trim().Replace("\\n", "\n");
                         break;
                     case "camera":
                         var picture = Path.GetFullPath(commandLine.Trim().Substring(6).Trim());
-                        CameraFile = File.Exists(picture) ? picture : throw new ArgumentException("No file " + picture);
+                        Camera.Picture = File.Exists(picture) ? picture : throw new ArgumentException("No file " + picture);
                         break;
                     default:
                         throw new ArgumentException("Unknown command. Commands: " + Commands);

@@ -3,6 +3,7 @@ using System;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Net;
 using System.Text.RegularExpressions;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Hosting;
@@ -175,8 +176,8 @@ namespace QuavizaServer
                     if (t == null)
                         return Html("<h1>401 Adgang nægtet</h1><p>Ukendt bruger eller rapport.</p>", 401);
                     var rep = t.Task.Reports.First(x => x.Id == rid);
-                    return Html($"<h1>{H(rep.Name)}</h1><p>Rapport {rep.Id} (skabelon {rep.TemplateId})</p>" +
-                        $"<p>Opgave {t.Task.Id}: {H(t.Task.Description)}</p><p>{H(t.Task.Job?.ProductDescription)}</p><p>Medarbejder: {H(e.Name)}</p>", 200);
+                    return Html($"<h1>{WebUtility.HtmlEncode(rep.Name)}</h1><p>Rapport {rep.Id} (skabelon {rep.TemplateId})</p>" +
+                        $"<p>Opgave {t.Task.Id}: {WebUtility.HtmlEncode(t.Task.Description)}</p><p>{WebUtility.HtmlEncode(t.Task.Job?.ProductDescription)}</p><p>Medarbejder: {WebUtility.HtmlEncode(e.Name)}</p>", 200);
                 }
             });
             app.MapGet("/install/{version}/Quaviza.Workshop.apk", (string version) =>
@@ -193,8 +194,6 @@ namespace QuavizaServer
         public class SearchRequest { public int id; public string text; }
 
         static IResult Json(object o) => Results.Content(JsonConvert.SerializeObject(o), "application/json");
-
-        static string H(string s) => (s ?? "").Replace("&", "&amp;").Replace("<", "&lt;").Replace(">", "&gt;");
 
         static IResult Html(string body, int status) =>
             Results.Content("<!DOCTYPE html><html><head><meta charset=\"utf-8\"></head><body>" + body + "</body></html>", "text/html; charset=utf-8", null, status);

@@ -53,6 +53,18 @@ namespace JalsaBex.Tests
             return Do("click #btnCreateOrder");
         }
 
+        /// <summary>Logs anna in and opens the execute screen of her task with this id.</summary>
+        public string ExecuteTask(int id)
+        {
+            Start();
+            LogIn();
+            int row;
+            lock (TestServer.Store)
+                row = TestServer.Store.Tasks.Where(t => t.EmployeeId == 1).OrderBy(t => t.Task.Start).ToList().FindIndex(t => t.Task.Id == id);
+            Do("item #tasksLV " + row);
+            return Do("click #task_details_button_execute");
+        }
+
         /// <summary>The text a view with this id shows on the screen.</summary>
         public string Text(string id) => Regex.Match(Screen, "#" + id + " \"([^\"]*)\"").Groups[1].Value;
 

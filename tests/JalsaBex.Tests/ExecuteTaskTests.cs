@@ -33,16 +33,6 @@ namespace JalsaBex.Tests
 
         private static TaskRecord Record(Store store, int id) => store.Tasks.First(t => t.Task.Id == id);
 
-        /// <summary>Logs anna in and opens the execute screen of her task id.</summary>
-        private string Execute(int id)
-        {
-            s.Start();
-            s.LogIn();
-            var row = Server(st => st.Tasks.Where(t => t.EmployeeId == 1).OrderBy(t => t.Task.Start).ToList().FindIndex(t => t.Task.Id == id));
-            s.Do("item #tasksLV " + row);
-            return s.Do("click #task_details_button_execute");
-        }
-
         /// <summary>The activity on top of the phone's stack (the app's own object).</summary>
         private object Top()
         {
@@ -53,7 +43,7 @@ namespace JalsaBex.Tests
         [Fact]
         public void ExecuteTask_TimerEditsResponsesNote_AndStopRegistersTheTime()
         {
-            Assert.StartsWith("== TaskExecuteActivity ==", Execute(103));
+            Assert.StartsWith("== TaskExecuteActivity ==", s.ExecuteTask(103));
 
             s.Do("wait 1.2");
             Assert.NotEqual("00:00:00", s.Text("taskExecute_bottomBar_tv_timer"));
@@ -87,7 +77,7 @@ namespace JalsaBex.Tests
         [Fact]
         public void AddSpareParts_LooksUpCodes_AddsToQuantity_UnknownCode_AndBooksOnTheTask()
         {
-            Execute(104);
+            s.ExecuteTask(104);
             s.Do("click #taskExecute_bottomBar_bt_createSparePart");
 
             s.Do("type #sokEditText 5701234567899");
@@ -140,7 +130,7 @@ namespace JalsaBex.Tests
         [Fact]
         public void Reminder_SkipsTheExecutedTask_AndNamesTheEarliestStartedOneNotTheLockedOne()
         {
-            Execute(101);    // the only locked task that has started
+            s.ExecuteTask(101);    // the only locked task that has started
             s.Do("screen");
 
             Assert.DoesNotContain("Toast:", Tick());
@@ -156,7 +146,7 @@ namespace JalsaBex.Tests
         [Fact]
         public void ResponseSave_Failing_PutsTheSpinnerBackToTheStoredResponse()
         {
-            Execute(103);
+            s.ExecuteTask(103);
             Server(st => Record(st, 103).Task.Operations.Sum(o => o.Responses?.RemoveAll(r => r.Id == 2 || r.Id == 6)));    // "Fejl", "Defekt"
 
             var screen = s.Do("select #9002 2");    // "Defekt", none stored
@@ -183,7 +173,7 @@ namespace JalsaBex.Tests
             })
             {
                 ActivitySource.AddActivityListener(listener);
-                Execute(103);
+                s.ExecuteTask(103);
 
                 s.Do("key #taskExecute_basisInfo_tv_keyNo K-9");
                 s.Do("wait 0.6");
@@ -197,7 +187,7 @@ namespace JalsaBex.Tests
         [Fact]
         public void TimeUsed_PostedByTheMinuteTimerAndByStop_CountsOnce()
         {
-            Execute(103);
+            s.ExecuteTask(103);
             // A minute since the last post is taken as passed; the timer loop posts within a second.
             Top().GetType().GetField("_lastSendTimeToServer", Private).SetValue(Top(), DateTime.Now.AddMinutes(-1.1));
             s.Do("wait 1.5");
@@ -213,7 +203,7 @@ namespace JalsaBex.Tests
         [Fact]
         public void GasReportPanel_Confirmed_RegistersTimeMarksDoneAndCloses_OtherReportsAndPhoneOpenTheirScreens()
         {
-            var screen = Execute(105);    // a template-1 report
+            var screen = s.ExecuteTask(105);    // a template-1 report
             Assert.Contains("#taskExecute_bt_reportCarExamination", screen);
 
             s.Do("click #taskExecute_bt_reportCarExamination");
@@ -236,7 +226,7 @@ namespace JalsaBex.Tests
         [Fact]
         public void SearchField_SearchesOnAScan_OnTheThirteenthKey_AndOnLeavingIt_ButNotOnFewKeys()
         {
-            Execute(104);
+            s.ExecuteTask(104);
             s.Do("click #taskExecute_bottomBar_bt_createSparePart");
 
             s.Do("key #sokEditText 570987654321");
@@ -253,7 +243,7 @@ namespace JalsaBex.Tests
         [Fact]
         public void AddSparePart_WithEditedPartNo_IsBookedWithoutTheLookedUpResellerAndSupplier()
         {
-            Execute(104);
+            s.ExecuteTask(104);
             s.Do("click #taskExecute_bottomBar_bt_createSparePart");
             s.Do("type #sokEditText 5712345000113");    // GOK-550, supplier 3
 

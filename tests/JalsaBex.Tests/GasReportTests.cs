@@ -29,13 +29,7 @@ namespace JalsaBex.Tests
         /// <summary>Logs in and opens the gas report form of task 105 from its execution screen.</summary>
         private string OpenForm()
         {
-            s.Start();
-            s.LogIn();
-            int row;
-            lock (TestServer.Store)
-                row = TestServer.Store.Tasks.Where(t => t.EmployeeId == 1).Select(t => t.Task).OrderBy(t => t.Start).ToList().FindIndex(t => t.Id == 105);
-            s.Do("item #tasksLV " + row);
-            s.Do("click #task_details_button_execute");
+            s.ExecuteTask(105);
             return s.Do("click #taskExecute_bottomBar_bt_createCarExamination");
         }
 

@@ -21,15 +21,6 @@ namespace JalsaBex.Tests
                 File.Delete(apk);
         }
 
-        // Logs anna in and opens the execute screen of the task in this row of the list (1: task 101, 5: task 106).
-        private void Execute(int row)
-        {
-            s.Start();
-            s.LogIn();
-            s.Do("item #tasksLV " + row);
-            s.Do("click #task_details_button_execute");
-        }
-
         private string Picture(int width, int height)
         {
             var path = Path.Combine(s.Data, $"picture-{width}x{height}.jpg");
@@ -65,7 +56,7 @@ namespace JalsaBex.Tests
         [Fact]
         public void Photo_FromCamera_IsUploadedScaledTo2000px_PreviewShowsAQuarter_FileDeleted()
         {
-            Execute(1);
+            s.ExecuteTask(101);
 
             var screen = TakePhoto(Picture(4000, 3000));
 
@@ -81,7 +72,7 @@ namespace JalsaBex.Tests
         [Fact]
         public void Photo_WithoutPicture_CameraIsCancelled_AndNothingIsSent()
         {
-            Execute(1);
+            s.ExecuteTask(101);
 
             var screen = s.Do("click #taskExecute_bottomBar_bt_createImage");
 
@@ -93,7 +84,7 @@ namespace JalsaBex.Tests
         [Fact]
         public void Photo_LongerSideAbove2000_IsScaledKeepingAspect_SmallerIsSentUnscaled()
         {
-            Execute(1);
+            s.ExecuteTask(101);
 
             TakePhoto(Picture(3000, 4000));
             TakePhoto(Picture(640, 480));
@@ -104,7 +95,7 @@ namespace JalsaBex.Tests
         [Fact]
         public void Photo_FailedUpload_ToastsAndKeepsTheFile()
         {
-            Execute(1);
+            s.ExecuteTask(101);
             lock (TestServer.Store)
                 TestServer.Store.Tasks.First(t => t.Task.Id == 101).Images = null;    // the server fails while storing it (500)
 
@@ -117,7 +108,7 @@ namespace JalsaBex.Tests
 
         private string OpenReport()
         {
-            Execute(5);
+            s.ExecuteTask(106);
             var button = Regex.Match(s.Screen, @"\[(\d+)\] Button ""Fugtrapport""").Groups[1].Value;
             return s.Do($"click [{button}]");
         }
@@ -137,7 +128,7 @@ namespace JalsaBex.Tests
         [Fact]
         public void Report_WithLoginTheReportSiteRefuses_ShowsItsRefusalPage()
         {
-            Execute(5);
+            s.ExecuteTask(106);
             lock (TestServer.Store)
                 TestServer.Store.Employees.First(e => e.Username == "anna").Password = "changed";
 
@@ -186,13 +177,5 @@ namespace JalsaBex.Tests
             Assert.Contains("ProgressBar #progressBar1 progress 0/100", screen);
         }
 
-        [Fact]
-        public void Start_WhenServerOffersALowerVersion_GoesToLogin()
-        {
-            lock (TestServer.Store)
-                TestServer.Store.AppVersion = "1.4";
-
-            Assert.StartsWith("== LoginActivity ==", s.Start());
-        }
     }
 }

@@ -22,21 +22,17 @@ namespace Android.Widget
         public string Text
         {
             get => text;
-            set
-            {
-                var before = text.Length;
-                text = value ?? "";
-                TextChanged?.Invoke(this, new TextChangedEventArgs(text, 0, before, text.Length));
-                AfterTextChanged?.Invoke(this, new AfterTextChangedEventArgs());
-            }
+            set => Change(value ?? "", 0, text.Length);
         }
 
-        // Text typed in at the end: the watchers hear that count characters came at start, replacing none.
-        internal void Insert(string added)
+        // Text typed in at the end: the watchers hear that it came at the old end, replacing none.
+        internal void Insert(string added) => Change(text + added, text.Length, 0);
+
+        // The text from start on, before characters of it, was replaced by the rest of the new text.
+        private void Change(string newText, int start, int before)
         {
-            var start = text.Length;
-            text += added;
-            TextChanged?.Invoke(this, new TextChangedEventArgs(text, start, 0, added.Length));
+            text = newText;
+            TextChanged?.Invoke(this, new TextChangedEventArgs(text, start, before, text.Length - start));
             AfterTextChanged?.Invoke(this, new AfterTextChangedEventArgs());
         }
 

@@ -74,6 +74,7 @@ namespace MiteBex.Service
             }
             catch (Exception e)
             {
+                (e as WebException)?.Response?.Dispose();
                 // Errors are only written to debug output; callers see null and cannot tell a
                 // network failure from a server error.
                 System.Diagnostics.Debug.WriteLine("******************ERROR*(2)********************");
@@ -146,6 +147,7 @@ namespace MiteBex.Service
             }
             catch (Exception e)
             {
+                (e as WebException)?.Response?.Dispose();
                 System.Diagnostics.Debug.WriteLine("******************ERROR*(3)********************");
                 System.Diagnostics.Debug.WriteLine(e.Message);
                 System.Diagnostics.Debug.WriteLine(e.StackTrace);

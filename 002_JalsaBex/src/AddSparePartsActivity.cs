@@ -210,11 +210,11 @@ namespace JalsaBex
             var txtPrice = FindViewById<EditText>(Resource.Id.priceEditText);
             var txtQrCode = FindViewById<EditText>(Resource.Id.sokEditText);
 
-            // If the text can't be parsed, TryParse sets the value to 0 and the initial value is
-            // lost.
+            // A quantity that can't be parsed, such as an empty field, counts as 1.
             decimal qty = 1;
             decimal price = 0.0M;
-            decimal.TryParse(txtQty.Text, out qty);
+            if (!decimal.TryParse(txtQty.Text, out qty))
+                qty = 1;
             decimal.TryParse(txtPrice.Text, out price);
 
             var item = new MiteBex.Model.TaskItem

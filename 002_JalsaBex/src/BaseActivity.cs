@@ -25,8 +25,15 @@ namespace JalsaBex
         {
             base.OnCreate(savedInstanceState);
 
-            // Every activity derived from this one subscribes to the shared alarm in OnCreate.
+            // Every activity derived from this one subscribes to the shared alarm in OnCreate and
+            // unsubscribes in OnDestroy.
             AppCode.AlarmManager.Instance.Alarm += Instance_Alarm;
+        }
+
+        protected override void OnDestroy()
+        {
+            AppCode.AlarmManager.Instance.Alarm -= Instance_Alarm;
+            base.OnDestroy();
         }
 
         private void Instance_Alarm(object sender, AlarmEventArgs e)

@@ -74,6 +74,11 @@ namespace JalsaBex
             adapter.SetDropDownViewResource(Android.Resource.Layout.SimpleSpinnerDropDownItem);
             s.Adapter = adapter;
 
+            s = (Spinner)FindViewById(Resource.Id.HeaterCooktopManufactorSpinner);
+            adapter = ArrayAdapter.CreateFromResource(this, Resource.Array.AppliancesCoHeatingtArray, Android.Resource.Layout.SimpleSpinnerItem);
+            adapter.SetDropDownViewResource(Android.Resource.Layout.SimpleSpinnerDropDownItem);
+            s.Adapter = adapter;
+
             var toggleBtn = (ToggleButton)FindViewById(Resource.Id.OvenAppliancesToggleButton);
             toggleBtn.Click += (o, e) =>
             {
@@ -305,7 +310,7 @@ namespace JalsaBex
         public override void OnBackPressed()
         {
             InputMethodManager imm = (InputMethodManager)GetSystemService(Context.InputMethodService);
-            imm.HideSoftInputFromWindow(CurrentFocus.WindowToken, HideSoftInputFlags.NotAlways);
+            imm.HideSoftInputFromWindow(CurrentFocus?.WindowToken, HideSoftInputFlags.NotAlways);
         }
 
         /// <summary>
@@ -495,7 +500,7 @@ namespace JalsaBex
                 {
                     var appliance = gasReport.Appliances.First(m => m.Type == MiteBex.Model.GasApplianceTypes.Ovens);
                     FindViewById<ToggleButton>(Resource.Id.OvenAppliancesToggleButton).Checked = true;
-                    SelectSpinnerItemByValue(FindViewById<Spinner>(Resource.Id.AppliancesOvensAppliancesManufactorSpinner), appliance.Manufacturer.ToString());
+                    SelectSpinnerItemByValue(FindViewById<Spinner>(Resource.Id.AppliancesOvensAppliancesManufactorSpinner), appliance.Manufacturer?.ToString());
                     (FindViewById<EditText>(Resource.Id.AppliancesOvensAppliancesModel_EditText)).Text = appliance.Model;
 
                     if (appliance.IsThermoFuseOk.HasValue)
@@ -566,7 +571,7 @@ namespace JalsaBex
                 {
                     var appliance = gasReport.Appliances.First(m => m.Type == MiteBex.Model.GasApplianceTypes.CooktopHob);
                     FindViewById<ToggleButton>(Resource.Id.AppliancesCoHeatingToggleButton).Checked = true;
-                    SelectSpinnerItemByValue(FindViewById<Spinner>(Resource.Id.AppliancesCoHeatingSpinner), appliance.Manufacturer.ToString());
+                    SelectSpinnerItemByValue(FindViewById<Spinner>(Resource.Id.AppliancesCoHeatingSpinner), appliance.Manufacturer?.ToString());
                     (FindViewById<EditText>(Resource.Id.AppliancesCoHeatingModel_EditText)).Text = appliance.Model;
 
                     if (appliance.IsThermoFuseOk.HasValue)
@@ -637,7 +642,7 @@ namespace JalsaBex
                 {
                     var appliance = gasReport.Appliances.First(m => m.Type == MiteBex.Model.GasApplianceTypes.GasCookingEquipment);
                     FindViewById<ToggleButton>(Resource.Id.GasStoveToggleButton).Checked = true;
-                    SelectSpinnerItemByValue(FindViewById<Spinner>(Resource.Id.GasStoveManufactorSpinner), appliance.Manufacturer.ToString());
+                    SelectSpinnerItemByValue(FindViewById<Spinner>(Resource.Id.GasStoveManufactorSpinner), appliance.Manufacturer?.ToString());
                     (FindViewById<EditText>(Resource.Id.GasStoveModel_EditText)).Text = appliance.Model;
 
                     if (appliance.IsThermoFuseOk.HasValue)
@@ -708,7 +713,7 @@ namespace JalsaBex
                 {
                     var appliance = gasReport.Appliances.First(m => m.Type == MiteBex.Model.GasApplianceTypes.HotPlate);
                     FindViewById<ToggleButton>(Resource.Id.HotPlateToggleButton).Checked = true;
-                    SelectSpinnerItemByValue(FindViewById<Spinner>(Resource.Id.HotPlateManufactorSpinner), appliance.Manufacturer.ToString());
+                    SelectSpinnerItemByValue(FindViewById<Spinner>(Resource.Id.HotPlateManufactorSpinner), appliance.Manufacturer?.ToString());
                     (FindViewById<EditText>(Resource.Id.HotPlateModel_EditText)).Text = appliance.Model;
 
                     if (appliance.IsThermoFuseOk.HasValue)
@@ -779,7 +784,7 @@ namespace JalsaBex
                 {
                     var appliance = gasReport.Appliances.First(m => m.Type == MiteBex.Model.GasApplianceTypes.WaterHeater);
                     FindViewById<ToggleButton>(Resource.Id.GasAppliancesToggleButton).Checked = true;
-                    SelectSpinnerItemByValue(FindViewById<Spinner>(Resource.Id.GasAppliancesManufactorSpinner), appliance.Manufacturer.ToString());
+                    SelectSpinnerItemByValue(FindViewById<Spinner>(Resource.Id.GasAppliancesManufactorSpinner), appliance.Manufacturer?.ToString());
                     (FindViewById<EditText>(Resource.Id.GasAppliancesModel_EditText)).Text = appliance.Model;
 
                     if (appliance.IsThermoFuseOk.HasValue)
@@ -850,7 +855,7 @@ namespace JalsaBex
                 {
                     var appliance = gasReport.Appliances.First(m => m.Type == MiteBex.Model.GasApplianceTypes.HeaterCooktop);
                     FindViewById<ToggleButton>(Resource.Id.HeaterWithCooktopToggleButton).Checked = true;
-                    SelectSpinnerItemByValue(FindViewById<Spinner>(Resource.Id.HeaterCooktopManufactorSpinner), appliance.Manufacturer.ToString());
+                    SelectSpinnerItemByValue(FindViewById<Spinner>(Resource.Id.HeaterCooktopManufactorSpinner), appliance.Manufacturer?.ToString());
                     (FindViewById<EditText>(Resource.Id.HeaterCooktopModel_EditText)).Text = appliance.Model;
 
                     if (appliance.IsThermoFuseOk.HasValue)
@@ -1258,9 +1263,9 @@ namespace JalsaBex
 
         /// <summary>
         /// Starts one analyser reading for the appliance whose button was pressed.
-        /// _performingDeviceReading blocks any second request until data arrives or the 5-second
-        /// timer expires. The flag is static and read without a lock, so it only guards against
-        /// repeated taps on the UI thread.
+        /// _performingDeviceReading blocks any second request until data arrives, the reading ends
+        /// without a request to the device, or the 15-second timer expires. The flag is static and
+        /// read without a lock, so it only guards against repeated taps on the UI thread.
         /// </summary>
         private void MeasuringButton_Click(object sender, EventArgs e)
         {
@@ -1273,9 +1278,10 @@ namespace JalsaBex
 
             lock (_timerLock)
             {
-                // The 5000 ms one-shot timer clears the busy flag if the device never answers.
-                // Without it, one lost reply would block all further readings.
-                _performingDeviceReadingTimer = new System.Timers.Timer(5000);
+                // The 15000 ms one-shot timer clears the busy flag if the device never answers: up
+                // to 10 seconds for the device to become ready, then 5 for its reply. Without it,
+                // one lost reply would block all further readings.
+                _performingDeviceReadingTimer = new System.Timers.Timer(15000);
                 _performingDeviceReadingTimer.Elapsed += _performingDeviceReadingTimer_Elapsed;
                 _performingDeviceReadingTimer.AutoReset = false;
                 _performingDeviceReadingTimer.Start();
@@ -1329,8 +1335,9 @@ namespace JalsaBex
         }
 
         /// <summary>
-        /// Runs on a thread-pool thread when no reply came within 5 seconds. It only releases the
-        /// busy flag and drops the timer. Any connection still in progress is left alone.
+        /// Runs on a thread-pool thread when no reply came within 15 seconds, and is called when a
+        /// reading ends without a request to the device. It only releases the busy flag and drops
+        /// the timer. Any connection still in progress is left alone.
         /// </summary>
         private void _performingDeviceReadingTimer_Elapsed(object sender, System.Timers.ElapsedEventArgs e)
         {
@@ -1386,6 +1393,7 @@ namespace JalsaBex
                         // No paired device is available, so the user is sent to choose one. The
                         // current measurement is then dropped, and the user has to press the
                         // button again after choosing.
+                        _performingDeviceReadingTimer_Elapsed(this, null);
                         Intent intent = new Intent(this, typeof(SelectBlueToothDeviceActivity));
                         this.StartActivity(intent);
                     }
@@ -1396,6 +1404,7 @@ namespace JalsaBex
                     // restarts the adapter and forces the callback to be rebuilt next time.
                     this.RestartBluetoothAdapter();
                     DataManager.DeviceBrspCallback = null;
+                    _performingDeviceReadingTimer_Elapsed(this, null);
                     this.RunOnUiThread(() =>
                     {
                         Toast.MakeText(this, "Tjek Bluetooth er aktiveret og prøv igen", ToastLength.Short).Show();
@@ -1433,6 +1442,7 @@ namespace JalsaBex
             }
             else
             {
+                _performingDeviceReadingTimer_Elapsed(this, null);
                 this.RunOnUiThread(() =>
                 {
                     Toast.MakeText(this, Resource.String.BluetoothDeviceNotReady, ToastLength.Long).Show();

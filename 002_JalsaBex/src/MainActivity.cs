@@ -31,7 +31,7 @@ namespace JalsaBex
                 DataManager.LogEntries.Add("DeviceId: " + DataManager.DeviceId);
                 if (!DataManager.IgnoreAppVersion)
                 {
-                    if (Convert.ToDecimal(DataManager.AppVersion.Replace(".", ",")) < Convert.ToDecimal(DataManager.SystemInformation?.AppVersion.Replace(".", ",")))
+                    if (DataManager.SystemInformation != null && new Version(DataManager.AppVersion) < new Version(DataManager.SystemInformation.AppVersion))
                     {
                         StartActivity(typeof(UpdateAppActivity));
                         return;
@@ -61,12 +61,15 @@ namespace JalsaBex
                         };
                         authenticationRequired = false;
                         StartActivity(typeof(TasklistActivity));
+                        // Back from the next screen leaves the app instead of returning here.
+                        Finish();
                     }
                 }
 
                 if (authenticationRequired)
                 {
                     StartActivity(typeof(LoginActivity));
+                    Finish();
                 }
             }
             catch (Exception exp)
@@ -81,7 +84,8 @@ namespace JalsaBex
             try
             {
                 TelephonyManager telephonyManager = (TelephonyManager)ApplicationContext.GetSystemService(Context.TelephonyService);
-                return telephonyManager.DeviceId;
+                // A device without telephony has no id; it takes the stored one below.
+                return telephonyManager.DeviceId ?? throw new InvalidOperationException("No device id");
             }
             catch
             {

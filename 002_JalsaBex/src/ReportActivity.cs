@@ -36,7 +36,7 @@ namespace JalsaBex
             if (DataManager.ReportId > 0)
             {
                 WebView webView = FindViewById<WebView>(Resource.Id.webViewReport);
-                webView.LoadUrl(string.Format("{0}?usr={1}&psw={2}&rid={3}", reportBaseUrl, DataManager.Employee.Username, DataManager.Employee.Password, DataManager.ReportId));
+                webView.LoadUrl(string.Format("{0}?usr={1}&psw={2}&rid={3}", reportBaseUrl, Uri.EscapeDataString(DataManager.Employee.Username), Uri.EscapeDataString(DataManager.Employee.Password), DataManager.ReportId));
             }
             else
             {
@@ -50,7 +50,7 @@ namespace JalsaBex
             webView.EvaluateJavascript("javascript:Quaviza.Report.End();", new ScriptCallBack());
             DataManager.ReportId = 0;
         }
-        private static string reportBaseUrl = System.Environment.GetEnvironmentVariable("QUAVIZA_REPORT_URL") ?? "http://www.reports.example/Admin/Account/ReportLogin";
+        private static string reportBaseUrl = System.Environment.GetEnvironmentVariable("QUAVIZA_REPORT_URL") ?? "https://www.reports.example/Admin/Account/ReportLogin";
     }
     public class ScriptCallBack : Java.Lang.Object, IValueCallback
     {

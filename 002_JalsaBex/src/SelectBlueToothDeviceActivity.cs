@@ -61,6 +61,7 @@ namespace JalsaBex
             _deviceAdapter = new ArrayAdapter<DeviceItem>(this, global::Android.Resource.Layout.SimpleListItem1, _deviceList);
             var listview = FindViewById<ListView>(Resource.Id.select_blue_tooth_device_listview);
             listview.Adapter = _deviceAdapter;
+            listview.ItemClick -= Listview_ItemClick;
             listview.ItemClick += Listview_ItemClick;
         }
 
@@ -125,6 +126,7 @@ namespace JalsaBex
             {
                 deviceItem.name = device.Name;
                 deviceItem.rssi = rssi;
+                _deviceAdapter.NotifyDataSetChanged();
             }
         }
 

@@ -127,9 +127,9 @@ namespace JalsaBex
                     textView = FindViewById<TextView>(Resource.Id.task_details_textview_text);
                     textView.Text = task.Description;
                     textView = FindViewById<TextView>(Resource.Id.task_details_textview_type_time);
-                    // This is shown as hh:mm:ss from the TimeSpan parts. Hours does not include
-                    // whole days, so 1 day 2 h 5 min shows as 02:05:00.
-                    textView.Text = task.Used.Hours.ToString("00") + ":" + task.Used.Minutes.ToString("00") + ":" + task.Used.Seconds.ToString("00");
+                    // This is shown as hh:mm:ss; the hours count whole days too, so 1 day 2 h 5 min
+                    // shows as 26:05:00.
+                    textView.Text = ((int)task.Used.TotalHours).ToString("00") + ":" + task.Used.Minutes.ToString("00") + ":" + task.Used.Seconds.ToString("00");
 
                     if (task.TaskItems.Count > 0)
                     {

@@ -35,10 +35,17 @@ namespace JalsaBex
         private DateTime _lastSendTimeToServer = new DateTime();
 
         /// <summary>
-        /// This keeps every UpdateTimerUI loop running. OnResume starts another loop on each
-        /// resume, and all of them stop only when OnDestroy clears this flag.
+        /// This keeps the UpdateTimerUI loop running. The first OnResume starts the one loop, and
+        /// it stops only when OnDestroy clears this flag.
         /// </summary>
         private bool _updateTimer = true;
+        private Thread _updateTimerThread;
+
+        /// <summary>
+        /// Text saves run one at a time, in the order the changes were made, so the last text
+        /// typed is the one the server keeps.
+        /// </summary>
+        private System.Threading.Tasks.Task _textSaves = System.Threading.Tasks.Task.CompletedTask;
 
         /// <summary>
         /// These are debounce timers, one per editable product field. Each one saves its field 500
@@ -477,12 +484,9 @@ namespace JalsaBex
 
                         if (!String.IsNullOrEmpty(AppCode.DataManager.Task.Job.Customer.PhoneNo))
                         {
-                            txtJobSeqNo.Click += (sender, e) =>
-                            {
-                                var uri = Android.Net.Uri.Parse("tel:" + AppCode.DataManager.Task.Job.Customer.PhoneNo);
-                                var intent = new Intent(Intent.ActionDial, uri);
-                                this.StartActivity(intent);
-                            };
+                            // Detached first, so each resume leaves one handler on the number.
+                            txtJobSeqNo.Click -= CustomerPhoneNo_Click;
+                            txtJobSeqNo.Click += CustomerPhoneNo_Click;
                         }
                     }
 
@@ -620,7 +624,7 @@ namespace JalsaBex
                     var otherReportPanel = FindViewById<LinearLayout>(Resource.Id.jaltevia_satus_ll_reports);
                     otherReportPanel.RemoveAllViews();
 
-                    if (AppCode.DataManager.Task.Reports.Where(m => m.TemplateId != 1).Count() > 0)
+                    if (AppCode.DataManager.Task.Reports?.Where(m => m.TemplateId != 1).Count() > 0)
                     {
                         otherReportPanel.Visibility = ViewStates.Visible;
                         FindViewById<TextView>(Resource.Id.jaltevia_satus_tv_reports).Visibility = ViewStates.Visible;
@@ -664,12 +668,23 @@ namespace JalsaBex
                 }
             }
 
-            new Thread(UpdateTimerUI).Start();
+            if (_updateTimerThread == null)
+            {
+                _updateTimerThread = new Thread(UpdateTimerUI);
+                _updateTimerThread.Start();
+            }
+        }
+
+        private void CustomerPhoneNo_Click(object sender, EventArgs e)
+        {
+            var uri = Android.Net.Uri.Parse("tel:" + AppCode.DataManager.Task.Job.Customer.PhoneNo);
+            var intent = new Intent(Intent.ActionDial, uri);
+            this.StartActivity(intent);
         }
 
         /// <summary>
-        /// Each change starts its own request thread with the full text. There is no debounce here,
-        /// unlike the product fields.
+        /// Each change queues its own request with the full text, after the earlier ones. There is
+        /// no debounce here, unlike the product fields.
         /// </summary>
         private void timeslotResponseDescription_TextChanged(object sender, TextChangedEventArgs e)
         {
@@ -679,7 +694,7 @@ namespace JalsaBex
             {
                 var timeSlotResponse = layout.Text;
 
-                new Thread(() =>
+                _textSaves = _textSaves.ContinueWith(t =>
                 {
                     if (!QuavizaApi.Instance.UpdateTimeSlotResponseDescription(AppCode.DataManager.Token,
                         AppCode.DataManager.ExecuteTaskId,
@@ -690,7 +705,7 @@ namespace JalsaBex
                             Toast.MakeText(this, Resource.String.taskExecute_error_save_timeslotResponseDescription, ToastLength.Long).Show();
                         });
                     }
-                }).Start();
+                });
             }
         }
 
@@ -702,7 +717,7 @@ namespace JalsaBex
                 var jobTimeOperationId = Convert.ToInt32(layout.Tag);
                 var operationResponseDescription = layout.Text;
 
-                new Thread(() =>
+                _textSaves = _textSaves.ContinueWith(t =>
                 {
                     if (!QuavizaApi.Instance.UpdateTaskOperationResponseDescription(AppCode.DataManager.Token,
                         jobTimeOperationId,
@@ -713,7 +728,7 @@ namespace JalsaBex
                             Toast.MakeText(this, Resource.String.taskExecute_error_save_timeslotResponseDescription, ToastLength.Long).Show();
                         });
                     }
-                }).Start();
+                });
             }
         }
 

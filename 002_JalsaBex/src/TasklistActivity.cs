@@ -27,6 +27,7 @@ namespace JalsaBex
             {
                 //redirect til login side
                 StartActivity(typeof(MainActivity));
+                Finish();
             }
             else
             {

@@ -61,7 +61,7 @@ namespace JalsaBex
             button.Click += async (o, e) => {
                 var m = new NativeMessageHandler ();
 
-                var client = new HttpClient (m);
+                using var client = new HttpClient (m);
                 currentToken = new CancellationTokenSource ();
 
                 var st = new System.Diagnostics.Stopwatch ();
@@ -82,6 +82,7 @@ namespace JalsaBex
                     m.RegisterForProgress (req, HandleDownloadProgress);
 
                     resp = await client.SendAsync (req, HttpCompletionOption.ResponseHeadersRead, currentToken.Token);
+                    resp.EnsureSuccessStatusCode();
 
                     foreach (var headerPair in resp.Headers)
                         Console.WriteLine ("{0}: {1}", headerPair.Key, string.Join (",", headerPair.Value));
@@ -124,6 +125,7 @@ namespace JalsaBex
                 finally 
                 {
                     st.Stop ();
+                    resp?.Dispose();
 
                     result.Text += string.Format ("\n\nTook {0} milliseconds", st.ElapsedMilliseconds);
                 }

@@ -54,10 +54,10 @@ namespace JalsaBex.Tests
         }
 
         /// <summary>Logs anna in and opens the execute screen of her task with this id.</summary>
-        public string ExecuteTask(int id)
+        public string ExecuteTask(int id, string password = "anna123")
         {
             Start();
-            LogIn();
+            LogIn("anna", password);
             int row;
             lock (TestServer.Store)
                 row = TestServer.Store.Tasks.Where(t => t.EmployeeId == 1).OrderBy(t => t.Task.Start).ToList().FindIndex(t => t.Task.Id == id);
@@ -90,6 +90,7 @@ namespace JalsaBex.Tests
 
             Assert.StartsWith("== LoginActivity ==", screen);
             Assert.Contains("EditText #txtUsername \"\" hint \"Brugernavn\" (focus)", screen);
+            Assert.StartsWith("== Home screen ==", s.Do("back"));    // the start screen is not shown again
         }
 
         [Fact]
@@ -138,6 +139,7 @@ namespace JalsaBex.Tests
 
             Assert.StartsWith("== TasklistActivity ==", screen);
             Assert.Equal("Anna Jensen", DataManager.Employee.Name);
+            Assert.StartsWith("== Home screen ==", s.Do("back"));
         }
 
         [Fact]
@@ -225,25 +227,30 @@ namespace JalsaBex.Tests
         }
 
         [Fact]
-        public void Start_WhenServerOffersHigherVersion_OpensUpdateScreen()
+        public void Start_WhenServerOffersHigherVersion_OpensUpdateScreen_AlsoForAThreePartVersion()
         {
             lock (TestServer.Store)
                 TestServer.Store.AppVersion = "1.6";
 
             Assert.StartsWith("== UpdateAppActivity ==", s.Start());
+
+            lock (TestServer.Store)
+                TestServer.Store.AppVersion = "1.5.1";
+
+            Assert.StartsWith("== UpdateAppActivity ==", s.Restart());
         }
 
         [Fact]
         public void Start_ExceptionInStartUp_ShowsErrorScreenWithMessageStackAndLog()
         {
             lock (TestServer.Store)
-                TestServer.Store.AppVersion = null;    // the version comparison dereferences it
+                TestServer.Store.AppVersion = null;    // the version comparison can't read it
 
             var screen = s.Start();
 
             Assert.StartsWith("== ErrorActivity ==", screen);
             var error = Regex.Match(screen, "#txtError \"([^\"]*)\"").Groups[1].Value;
-            Assert.StartsWith(new NullReferenceException().Message, error);
+            Assert.StartsWith("Value cannot be null.", error);
             Assert.Contains("at JalsaBex.MainActivity.OnResume()", error);
             Assert.Contains("AppVersion: 1.5", error);
             Assert.Contains("SystemInformation: ", error);

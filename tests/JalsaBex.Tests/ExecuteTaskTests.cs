@@ -43,6 +43,7 @@ namespace JalsaBex.Tests
         [Fact]
         public void ExecuteTask_TimerEditsResponsesNote_AndStopRegistersTheTime()
         {
+            Server(st => Record(st, 103).Task.Reports = null);    // a task without a reports list
             Assert.StartsWith("== TaskExecuteActivity ==", s.ExecuteTask(103));
 
             s.Do("wait 1.2");
@@ -104,7 +105,7 @@ namespace JalsaBex.Tests
         }
 
         [Fact]
-        public void Reminder_AfterThirtySeconds_ToastsTheEarliestStartedTask()
+        public void Reminder_AfterThirtySeconds_ToastsTheEarliestStartedLockedTask()
         {
             s.Start();
             s.LogIn();
@@ -115,7 +116,7 @@ namespace JalsaBex.Tests
             while (!s.Screen.Contains("Toast:") && clock.Elapsed.TotalSeconds < 15)
                 s.Do("wait 0.5");
 
-            var earliest = Server(st => Record(st, 102).Task);    // done, not locked; 101 is the locked one
+            var earliest = Server(st => Record(st, 101).Task);    // locked; 102 started earlier but is not locked
             Assert.Contains($"Toast: {earliest.Start.Value.ToString("HH:mm", PhoneSession.Danish)}: {earliest.Job.ProductDescription}\n", s.Screen);
         }
 
@@ -128,19 +129,25 @@ namespace JalsaBex.Tests
         }
 
         [Fact]
-        public void Reminder_SkipsTheExecutedTask_AndNamesTheEarliestStartedOneNotTheLockedOne()
+        public void Reminder_SkipsTheExecutedTask_NamesTheOtherLockedOne_AndClosedScreensToastNoMore()
         {
             s.ExecuteTask(101);    // the only locked task that has started
             s.Do("screen");
 
             Assert.DoesNotContain("Toast:", Tick());
 
-            var earliest = Server(st =>
+            var locked = Server(st =>
             {
-                Record(st, 105).Task.Start = DateTime.Now.AddMinutes(-5);    // locked
-                return Record(st, 102).Task;
+                Record(st, 105).Task.Start = DateTime.Now.AddMinutes(-5);    // locked, started after 102
+                return Record(st, 105).Task;
             });
-            Assert.Contains($"Toast: {earliest.Start.Value.ToString("HH:mm", PhoneSession.Danish)}: {earliest.Job.ProductDescription}\n", Tick());
+            var screen = Tick();
+            Assert.Contains($"Toast: {locked.Start.Value.ToString("HH:mm", PhoneSession.Danish)}: {locked.Job.ProductDescription}\n", screen);
+
+            var toasts = Regex.Matches(screen, "Toast: ").Count;    // one from each open screen
+            s.Do("back");
+            s.Do("back");
+            Assert.Equal(toasts - 2, Regex.Matches(Tick(), "Toast: ").Count);
         }
 
         [Fact]
@@ -217,8 +224,10 @@ namespace JalsaBex.Tests
             s.Do("item #tasksLV 5");    // 106, a template-3 report
             screen = s.Do("click #task_details_button_execute");
             Assert.DoesNotContain("#taskExecute_bt_reportCarExamination", screen);
+            s.Do("click #taskExecute_bottomBar_bt_createSparePart");
+            s.Do("click #btnClose");    // the screen resumes once more
             Assert.StartsWith("== Dialer ==\n[1] TextView \"tel:+45 26 27 28 29\"", s.Do("click #taskExecute_relationTask_tv_customerPhoneNo"));
-            s.Do("back");
+            Assert.StartsWith("== TaskExecuteActivity ==", s.Do("back"));    // one dialer
             var report = Regex.Match(s.Screen, "\\[(\\d+)\\] Button \"Fugtrapport\"").Groups[1].Value;
             Assert.StartsWith("== ReportActivity ==", s.Do($"click [{report}]"));
         }

@@ -210,6 +210,19 @@ namespace JalsaBex.Tests
         }
 
         [Fact]
+        public void GasReport_ApplianceStoredWithoutManufacturer_LoadsWithTheFirstOne()
+        {
+            lock (TestServer.Store)
+                TestServer.Store.GasReports[105] = new GasReport { WorkShopOrderId = 505, WorkShopOrderJobTimesId = 105, Appliances = { new GasReportAppliance { Type = GasApplianceTypes.HeaterCooktop, Model = "V 3" } } };
+
+            var screen = OpenForm();
+
+            Assert.Contains("#HeaterWithCooktopToggleButton [x]", screen);
+            Assert.Contains("Spinner #HeaterCooktopManufactorSpinner \"Truma\"", screen);
+            Assert.Equal("V 3", s.Text("HeaterCooktopModel_EditText"));
+        }
+
+        [Fact]
         public void ThreeStateAnswers_OkNotOkAndUnanswered_SurviveASaveAndALoad()
         {
             OpenForm();

@@ -106,9 +106,9 @@ namespace JalsaBex.Tests
             Assert.Equal("Jpeg 640x480", Jpeg(File.ReadAllBytes(PicturesLeft().Single())));
         }
 
-        private string OpenReport()
+        private string OpenReport(string password = "anna123")
         {
-            s.ExecuteTask(106);
+            s.ExecuteTask(106, password);
             var button = Regex.Match(s.Screen, @"\[(\d+)\] Button ""Fugtrapport""").Groups[1].Value;
             return s.Do($"click [{button}]");
         }
@@ -123,6 +123,15 @@ namespace JalsaBex.Tests
             Assert.Contains("Medarbejder: Anna Jensen\"", screen);
             Assert.StartsWith("== TaskExecuteActivity ==", s.Do("back"));
             Assert.Equal(0, DataManager.ReportId);
+        }
+
+        [Fact]
+        public void Report_PasswordWithCharactersReservedInUrls_LogsIn()
+        {
+            lock (TestServer.Store)
+                TestServer.Store.Employees.First(e => e.Username == "anna").Password = "a&b c+d#1";
+
+            Assert.Contains("WebView #webViewReport \"Fugtrapport\n", OpenReport("a&b c+d#1"));
         }
 
         [Fact]
@@ -164,13 +173,22 @@ namespace JalsaBex.Tests
         }
 
         [Fact]
-        public void Update_ServerUnreachable_ShowsTheErrorOnTheScreen()
+        public void Update_FileMissingOrServerUnreachable_ShowsTheErrorOnTheScreen()
         {
-            OfferVersion16(10);
+            lock (TestServer.Store)
+                TestServer.Store.AppVersion = "1.6";
             s.Start();
+
+            var screen = s.Do("click #btnDownload");    // no file for 1.6 on the server
+
+            Assert.StartsWith("== UpdateAppActivity ==", screen);
+            Assert.Contains("#result \"System.Net.Http.HttpRequestException: Response status code does not indicate success: 404", screen);
+            Assert.False(Directory.Exists(Path.Combine(s.Data, "sdcard", "Quaviza", "1.6")));
+
+            OfferVersion16(10);
             TestServer.Stop();
 
-            var screen = s.Do("click #btnDownload");
+            screen = s.Do("click #btnDownload");
 
             Assert.StartsWith("== UpdateAppActivity ==", screen);
             Assert.Contains("#result \"System.Net.Http.HttpRequestException: Connection refused", screen);

@@ -46,7 +46,7 @@ namespace JalsaBex.AppCode
                             var lockedTasks = DataManager.Tasks.Where(m => m.Start < DateTime.Now && m.Id != DataManager.ExecuteTaskId && m.LockedTime).ToList();
                             if (lockedTasks.Count() > 0)
                             {
-                                var alarmTask = DataManager.Tasks.Where(m => m.Start < DateTime.Now && m.Id != DataManager.ExecuteTaskId).OrderBy(m => m.Start).FirstOrDefault();
+                                var alarmTask = lockedTasks.OrderBy(m => m.Start).FirstOrDefault();
 
                                 OnAlarmReceived(new AlarmEventArgs(alarmTask));
                             }

@@ -269,6 +269,9 @@ namespace JalsaBex.AppCode
             }
             else
             {
+                // The connection being replaced is released first.
+                this._gatt.Close();
+
                 if (device.Address.Equals(_gatt.Device.Address))
                 {
                     this._gatt = device.ConnectGatt(context, false, this._gattCallback);

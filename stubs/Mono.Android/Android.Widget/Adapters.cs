@@ -29,6 +29,11 @@ namespace Android.Widget
         public abstract Java.Lang.Object GetItem(int position);
         public abstract long GetItemId(int position);
         public abstract View GetView(int position, View convertView, ViewGroup parent);
+
+        // The screen draws a list's rows from its adapter each time, so there is no old row to redraw.
+        public void NotifyDataSetChanged()
+        {
+        }
     }
 
     public abstract class BaseAdapter<T> : BaseAdapter

@@ -169,8 +169,7 @@ namespace JalsaBex
                 }
             };
 
-            Button measuringButton = null;
-            measuringButton = (Button)FindViewById(Resource.Id.AppliancesOvensReadDateButton);
+            var measuringButton = (Button)FindViewById(Resource.Id.AppliancesOvensReadDateButton);
             measuringButton.Click += MeasuringButton_Click;
             measuringButton = (Button)FindViewById(Resource.Id.AppliancesCoHeatingReadDateButton);
             measuringButton.Click += MeasuringButton_Click;
@@ -1475,7 +1474,7 @@ namespace JalsaBex
                         // On API level 23 and above, the Bluetooth permission is requested first,
                         // with request code 10. The request is asynchronous, so Disable and Enable
                         // still run right away in the same pass.
-                        if ((int)Build.VERSION.SdkInt >= 23)
+                        if (Build.VERSION.SdkInt >= BuildVersionCodes.M)
                         {
                             if (CheckSelfPermission(Android.Manifest.Permission.Bluetooth) != Android.Content.PM.Permission.Granted)
                             {

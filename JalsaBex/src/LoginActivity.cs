@@ -25,7 +25,7 @@ namespace JalsaBex
             Button btnLogin = FindViewById<Button>(Resource.Id.btnCreateOrder);
             btnLogin.Click += BtnLogin_Click;
 
-            if ((int)Android.OS.Build.VERSION.SdkInt >= 23)
+            if (Android.OS.Build.VERSION.SdkInt >= BuildVersionCodes.M)
             {
                 if ((CheckSelfPermission(Android.Manifest.Permission.Internet) != Android.Content.PM.Permission.Granted))
                 {

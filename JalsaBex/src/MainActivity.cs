@@ -109,7 +109,7 @@ namespace JalsaBex
                 base.OnCreate(bundle);
 
 
-                if ((int)Android.OS.Build.VERSION.SdkInt >= 23)
+                if (Android.OS.Build.VERSION.SdkInt >= BuildVersionCodes.M)
                 {
                     if ((CheckSelfPermission(Android.Manifest.Permission.ReadPhoneState) != Android.Content.PM.Permission.Granted))
                     {

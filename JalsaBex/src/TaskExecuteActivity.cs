@@ -202,7 +202,7 @@ namespace JalsaBex
             }
 
             // From API 23 the camera permission is requested at runtime with request code 10.
-            if ((int)Build.VERSION.SdkInt >= 23)
+            if (Build.VERSION.SdkInt >= BuildVersionCodes.M)
             {
                 if (CheckSelfPermission(Manifest.Permission.Camera) != Android.Content.PM.Permission.Granted)
                 {
@@ -286,7 +286,7 @@ namespace JalsaBex
         {
             base.OnActivityResult(requestCode, resultCode, data);
 
-            if ((int)resultCode == (int)Result.Ok && App._file.Exists())
+            if (resultCode == Result.Ok && App._file.Exists())
             {
                 new Thread(() =>
                 {
@@ -426,7 +426,7 @@ namespace JalsaBex
             TextView timer = FindViewById<TextView>(Resource.Id.taskExecute_bottomBar_tv_timer);
             var ts = DateTime.Now.Subtract(AppCode.DataManager.ExecuteStartTime);
             // ts.Hours wraps at 24, so 25 h 3 min shows as "01:03:..".
-            timer.Text = "" + ts.Hours.ToString("00") + ":" + ts.Minutes.ToString("00") + ":" + ts.Seconds.ToString("00");
+            timer.Text = ts.Hours.ToString("00") + ":" + ts.Minutes.ToString("00") + ":" + ts.Seconds.ToString("00");
 
             if (AppCode.DataManager.TaskId > 0)
             {
@@ -445,7 +445,7 @@ namespace JalsaBex
                         Boolean result = App._dir.Mkdirs();
 
                         if (!result)
-                            Toast.MakeText(this, Resource.String.taskExecute_error_save_image_fail, ToastLength.Long).Show(); ;
+                            Toast.MakeText(this, Resource.String.taskExecute_error_save_image_fail, ToastLength.Long).Show();
                     }
 
                     TextView txtJobSeqNo = FindViewById<TextView>(Resource.Id.taskExecute_relationTask_tv_seqNo);
@@ -805,7 +805,7 @@ namespace JalsaBex
                 RunOnUiThread(() =>
                 {
                     var ts = DateTime.Now.Subtract(AppCode.DataManager.ExecuteStartTime);
-                    timer.Text = "" + ts.Hours.ToString("00") + ":" + ts.Minutes.ToString("00") + ":" + ts.Seconds.ToString("00");
+                    timer.Text = ts.Hours.ToString("00") + ":" + ts.Minutes.ToString("00") + ":" + ts.Seconds.ToString("00");
                 });
 
                 // The default value means OnCreate did not start a new execution, and in that case

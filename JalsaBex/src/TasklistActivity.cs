@@ -38,7 +38,7 @@ namespace JalsaBex
                 tasksLV.ItemClick += TasksLV_ItemClick;
             }
 
-            if ((int)Android.OS.Build.VERSION.SdkInt >= 23)
+            if (Android.OS.Build.VERSION.SdkInt >= BuildVersionCodes.M)
             {
                 var permissionList = new List<string>();
                 if (CheckSelfPermission(Android.Manifest.Permission.AccessFineLocation) != Permission.Granted) { permissionList.Add(Android.Manifest.Permission.AccessFineLocation); }

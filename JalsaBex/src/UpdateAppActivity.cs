@@ -88,11 +88,10 @@ namespace JalsaBex
                         Console.WriteLine ("{0}: {1}", headerPair.Key, string.Join (",", headerPair.Value));
 
                     var contentStream = await resp.Content.ReadAsStreamAsync();
-                    Stream stream = contentStream;
 
                     using (MemoryStream ms = new MemoryStream())
                     {
-                        await stream.CopyToAsync(ms, 4096, currentToken.Token);
+                        await contentStream.CopyToAsync(ms, 4096, currentToken.Token);
 
                         // Download done
                         byte[] bytes = ms.ToArray();
@@ -131,7 +130,7 @@ namespace JalsaBex
                 }
             };
 
-            if ((int)Android.OS.Build.VERSION.SdkInt >= 23)
+            if (Android.OS.Build.VERSION.SdkInt >= BuildVersionCodes.M)
             {
                 var permissionList = new List<string>();
                 if (CheckSelfPermission(Android.Manifest.Permission.ReadExternalStorage) != Android.Content.PM.Permission.Granted) { permissionList.Add(Android.Manifest.Permission.ReadExternalStorage); }

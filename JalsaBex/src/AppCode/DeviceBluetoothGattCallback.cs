@@ -190,7 +190,7 @@ namespace JalsaBex.AppCode
                 _brsp.LastRssi = rssi;
                 _brsp.BrspCallback.onRssiUpdate(_brsp);
             }
-            else if ((int)status == 257)
+            else if (status == GattStatus.Failure)
             {
                 //Gatt failure.  This can happen during normal operation.
                 _brsp.sendError("Error occurred trying to retrieve RSSI");

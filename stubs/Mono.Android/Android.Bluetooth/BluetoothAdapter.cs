@@ -147,7 +147,7 @@ namespace Android.Bluetooth
     {
         public const string ActionFound = "android.bluetooth.device.action.FOUND";
         public const string ExtraRssi = "android.bluetooth.device.extra.RSSI";
-        internal const string ExtraDevice = "android.bluetooth.device.extra.DEVICE";
+        public const string ExtraDevice = "android.bluetooth.device.extra.DEVICE";
 
         private readonly BluetoothAdapter adapter;
 

@@ -24,7 +24,7 @@ namespace JalsaBex.AppCode
             context = currentContext;
         }
 
-        public override MiteBex.Model.TaskItem this[int position] => SpareParts.ToArray()[position];
+        public override MiteBex.Model.TaskItem this[int position] => SpareParts[position];
         public override int Count => SpareParts.Count;
 
         public override long GetItemId(int position)
@@ -37,12 +37,12 @@ namespace JalsaBex.AppCode
             // top level list item is a standard layout
             View view = convertView ?? context.LayoutInflater.Inflate(Resource.Layout.spare_part_list_cell, parent, false);
 
-            view.FindViewById<TextView>(Resource.Id.spare_state).Text = GetStatusName(SpareParts.ToArray()[position].Status);
-            view.FindViewById<TextView>(Resource.Id.spare_description).Text = SpareParts.ToArray()[position].PartNo + "\n" + SpareParts.ToArray()[position].Description;
-            view.FindViewById<TextView>(Resource.Id.spare_quantity).Text = SpareParts.ToArray()[position].Quantity.ToString();
+            view.FindViewById<TextView>(Resource.Id.spare_state).Text = GetStatusName(SpareParts[position].Status);
+            view.FindViewById<TextView>(Resource.Id.spare_description).Text = SpareParts[position].PartNo + "\n" + SpareParts[position].Description;
+            view.FindViewById<TextView>(Resource.Id.spare_quantity).Text = SpareParts[position].Quantity.ToString();
             // "#,#0.00" always shows two decimals and group separators, in the current culture:
             // 1234.5 gives "1,234.50" and 0 gives "0.00".
-            view.FindViewById<TextView>(Resource.Id.spare_price).Text = SpareParts.ToArray()[position].Price.ToString("#,#0.00");
+            view.FindViewById<TextView>(Resource.Id.spare_price).Text = SpareParts[position].Price.ToString("#,#0.00");
 
             return view;
         }

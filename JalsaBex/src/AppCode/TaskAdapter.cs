@@ -25,10 +25,7 @@ namespace JalsaBex.AppCode
             context = currentContext;
         }
 
-        /// <summary>
-        /// ToArray copies the whole list on each call, and GetView calls it many times per row.
-        /// </summary>
-        public override MiteBex.Model.Task this[int position] => Tasks.ToArray()[position];
+        public override MiteBex.Model.Task this[int position] => Tasks[position];
         public override int Count => Tasks.Count;
 
         public override long GetItemId(int position)
@@ -40,19 +37,19 @@ namespace JalsaBex.AppCode
         {
             // top level list item is a standard layout
             View view = convertView ?? context.LayoutInflater.Inflate(Resource.Layout.task_list_cell, parent, false);
-            view.FindViewById<TextView>(Resource.Id.text_job_information).Text = $"{Tasks.ToArray()[position].Job.SeqNo} - {Tasks.ToArray()[position].Job.ProductDescription} - {Tasks.ToArray()[position].Job.ProductPlateNo}";
+            view.FindViewById<TextView>(Resource.Id.text_job_information).Text = $"{Tasks[position].Job.SeqNo} - {Tasks[position].Job.ProductDescription} - {Tasks[position].Job.ProductPlateNo}";
             // Example: "05-03-2024 08:00 (Expected 60 min / Used 45min) (State)". The Used part
             // appears only when at least one whole minute is used. There is no space before the
             // unit after Used.
-            view.FindViewById<TextView>(Resource.Id.text_task_information).Text = (Tasks.ToArray()[position].Start.HasValue ? Tasks.ToArray()[position].Start.Value.ToString("dd-MM-yyyy HH:mm") + " " : "") + 
-                "(" + context.Resources.GetString(Resource.String.Expected) + " " + Tasks.ToArray()[position].DurationInMinutes.ToString() + " " + context.Resources.GetString(Resource.String.Minutes_Short_Form) +
-                ((int)Tasks.ToArray()[position].Used.TotalMinutes > 0 ? (" / " + context.Resources.GetString(Resource.String.Used) + " " + ((int)Tasks.ToArray()[position].Used.TotalMinutes).ToString() + context.Resources.GetString(Resource.String.Minutes_Short_Form)) : "") +
-                ")" + (Tasks.ToArray()[position].Deadline.HasValue ? " (" + context.Resources.GetString(Resource.String.Deadline_Short) + " " + Tasks.ToArray()[position].Deadline.Value.ToString("dd-MM-yyyy HH:mm") + ")" : "")
-                + " (" + context.Resources.GetString(EnumHelper.GetTaskStateResourceString(Tasks.ToArray()[position].State)) + ")";
+            view.FindViewById<TextView>(Resource.Id.text_task_information).Text = (Tasks[position].Start.HasValue ? Tasks[position].Start.Value.ToString("dd-MM-yyyy HH:mm") + " " : "") + 
+                "(" + context.Resources.GetString(Resource.String.Expected) + " " + Tasks[position].DurationInMinutes.ToString() + " " + context.Resources.GetString(Resource.String.Minutes_Short_Form) +
+                ((int)Tasks[position].Used.TotalMinutes > 0 ? (" / " + context.Resources.GetString(Resource.String.Used) + " " + ((int)Tasks[position].Used.TotalMinutes).ToString() + context.Resources.GetString(Resource.String.Minutes_Short_Form)) : "") +
+                ")" + (Tasks[position].Deadline.HasValue ? " (" + context.Resources.GetString(Resource.String.Deadline_Short) + " " + Tasks[position].Deadline.Value.ToString("dd-MM-yyyy HH:mm") + ")" : "")
+                + " (" + context.Resources.GetString(EnumHelper.GetTaskStateResourceString(Tasks[position].State)) + ")";
 
             // Accepts "#RRGGBB", "#RGB" or the same without '#'. Any other length, including null
             // or empty, gives black. A non-hex digit makes Convert throw.
-            string hexColor = (Tasks.ToArray()[position].Color ?? "").Replace("#", "");
+            string hexColor = (Tasks[position].Color ?? "").Replace("#", "");
             int red = 0, green = 0, blue = 0;
             if (hexColor.Length == 6)
             {

@@ -29,55 +29,55 @@ namespace JalsaBex
 
             InitToolbar();
 
-            var s = (Spinner)FindViewById(Resource.Id.GasCylinderCountSpinner);
+            var spinner = (Spinner)FindViewById(Resource.Id.GasCylinderCountSpinner);
             var adapter = ArrayAdapter.CreateFromResource(this, Resource.Array.GasCylinderCountArray, Android.Resource.Layout.SimpleSpinnerItem);
             adapter.SetDropDownViewResource(Android.Resource.Layout.SimpleSpinnerDropDownItem);
-            s.Adapter = adapter;
+            spinner.Adapter = adapter;
 
-            s = (Spinner)FindViewById(Resource.Id.GasCylinderTypeSpinner);
+            spinner = (Spinner)FindViewById(Resource.Id.GasCylinderTypeSpinner);
             adapter = ArrayAdapter.CreateFromResource(this, Resource.Array.GasCylinderTypeArray, Android.Resource.Layout.SimpleSpinnerItem);
             adapter.SetDropDownViewResource(Android.Resource.Layout.SimpleSpinnerDropDownItem);
-            s.Adapter = adapter;
+            spinner.Adapter = adapter;
 
-            s = (Spinner)FindViewById(Resource.Id.DischargePressureSpinner);
+            spinner = (Spinner)FindViewById(Resource.Id.DischargePressureSpinner);
             adapter = ArrayAdapter.CreateFromResource(this, Resource.Array.DischargePressureArray, Android.Resource.Layout.SimpleSpinnerItem);
             adapter.SetDropDownViewResource(Android.Resource.Layout.SimpleSpinnerDropDownItem);
-            s.Adapter = adapter;
+            spinner.Adapter = adapter;
 
-            s = (Spinner)FindViewById(Resource.Id.ClosingPressureSpinner);
+            spinner = (Spinner)FindViewById(Resource.Id.ClosingPressureSpinner);
             adapter = ArrayAdapter.CreateFromResource(this, Resource.Array.ClosingPressureArray, Android.Resource.Layout.SimpleSpinnerItem);
             adapter.SetDropDownViewResource(Android.Resource.Layout.SimpleSpinnerDropDownItem);
-            s.Adapter = adapter;
+            spinner.Adapter = adapter;
 
-            s = (Spinner)FindViewById(Resource.Id.AppliancesOvensAppliancesManufactorSpinner);
+            spinner = (Spinner)FindViewById(Resource.Id.AppliancesOvensAppliancesManufactorSpinner);
             adapter = ArrayAdapter.CreateFromResource(this, Resource.Array.OvenAppliancesManufactorArray, Android.Resource.Layout.SimpleSpinnerItem);
             adapter.SetDropDownViewResource(Android.Resource.Layout.SimpleSpinnerDropDownItem);
-            s.Adapter = adapter;
+            spinner.Adapter = adapter;
 
-            s = (Spinner)FindViewById(Resource.Id.AppliancesCoHeatingSpinner);
+            spinner = (Spinner)FindViewById(Resource.Id.AppliancesCoHeatingSpinner);
             adapter = ArrayAdapter.CreateFromResource(this, Resource.Array.AppliancesCoHeatingtArray, Android.Resource.Layout.SimpleSpinnerItem);
             adapter.SetDropDownViewResource(Android.Resource.Layout.SimpleSpinnerDropDownItem);
-            s.Adapter = adapter;
+            spinner.Adapter = adapter;
 
-            s = (Spinner)FindViewById(Resource.Id.GasStoveManufactorSpinner);
+            spinner = (Spinner)FindViewById(Resource.Id.GasStoveManufactorSpinner);
             adapter = ArrayAdapter.CreateFromResource(this, Resource.Array.GasStoveManufactorArray, Android.Resource.Layout.SimpleSpinnerItem);
             adapter.SetDropDownViewResource(Android.Resource.Layout.SimpleSpinnerDropDownItem);
-            s.Adapter = adapter;
+            spinner.Adapter = adapter;
 
-            s = (Spinner)FindViewById(Resource.Id.HotPlateManufactorSpinner);
+            spinner = (Spinner)FindViewById(Resource.Id.HotPlateManufactorSpinner);
             adapter = ArrayAdapter.CreateFromResource(this, Resource.Array.HotPlateManufactorArray, Android.Resource.Layout.SimpleSpinnerItem);
             adapter.SetDropDownViewResource(Android.Resource.Layout.SimpleSpinnerDropDownItem);
-            s.Adapter = adapter;
+            spinner.Adapter = adapter;
 
-            s = (Spinner)FindViewById(Resource.Id.GasAppliancesManufactorSpinner);
+            spinner = (Spinner)FindViewById(Resource.Id.GasAppliancesManufactorSpinner);
             adapter = ArrayAdapter.CreateFromResource(this, Resource.Array.GasAppliancesManufactorArray, Android.Resource.Layout.SimpleSpinnerItem);
             adapter.SetDropDownViewResource(Android.Resource.Layout.SimpleSpinnerDropDownItem);
-            s.Adapter = adapter;
+            spinner.Adapter = adapter;
 
-            s = (Spinner)FindViewById(Resource.Id.HeaterCooktopManufactorSpinner);
+            spinner = (Spinner)FindViewById(Resource.Id.HeaterCooktopManufactorSpinner);
             adapter = ArrayAdapter.CreateFromResource(this, Resource.Array.AppliancesCoHeatingtArray, Android.Resource.Layout.SimpleSpinnerItem);
             adapter.SetDropDownViewResource(Android.Resource.Layout.SimpleSpinnerDropDownItem);
-            s.Adapter = adapter;
+            spinner.Adapter = adapter;
 
             var toggleBtn = (ToggleButton)FindViewById(Resource.Id.OvenAppliancesToggleButton);
             toggleBtn.Click += (o, e) =>
@@ -185,8 +185,8 @@ namespace JalsaBex
             var saveButton = (Button)FindViewById(Resource.Id.CreateGasReport_SaveButton);
             saveButton.Click += SaveButton_Click;
 
-            var cancelbtn = (Button)FindViewById(Resource.Id.CreateGasReport_CancelButton);
-            cancelbtn.Click += CancelButton_Click;
+            var cancelButton = (Button)FindViewById(Resource.Id.CreateGasReport_CancelButton);
+            cancelButton.Click += CancelButton_Click;
 
 
             // The reload flag is cleared after loading, so recreating the activity later starts
@@ -220,10 +220,10 @@ namespace JalsaBex
                 {
                     addressEditText.Text = DataManager.Task.Job.Customer.Address;
                 }
-                var PhoneNoEditText = FindViewById<EditText>(Resource.Id.CreateGasReport_CustomerPhoneNo_EditText);
-                if (string.IsNullOrEmpty(PhoneNoEditText.Text))
+                var phoneNoEditText = FindViewById<EditText>(Resource.Id.CreateGasReport_CustomerPhoneNo_EditText);
+                if (string.IsNullOrEmpty(phoneNoEditText.Text))
                 {
-                    PhoneNoEditText.Text = DataManager.Task.Job.Customer.PhoneNo;
+                    phoneNoEditText.Text = DataManager.Task.Job.Customer.PhoneNo;
                 }
                 var postalCodeCityEditText = FindViewById<EditText>(Resource.Id.CreateGasReport_CustomerZipCity_EditText);
                 if (string.IsNullOrEmpty(postalCodeCityEditText.Text))
@@ -316,8 +316,8 @@ namespace JalsaBex
         /// These locks and the busy flag and timer are static, so they are shared by every instance
         /// of this activity.
         /// </summary>
-        private static object _BlueoothLock = new object();
-        private static object _DeviceLock = new object();
+        private static object _bluetoothLock = new object();
+        private static object _deviceLock = new object();
 
         private static bool _performingDeviceReading = false;
         private static System.Timers.Timer _performingDeviceReadingTimer = null;
@@ -957,42 +957,42 @@ namespace JalsaBex
         /// </summary>
         private void SaveButton_Click(object sender, EventArgs e)
         {
-            MiteBex.Model.GasReport gasRepport = new MiteBex.Model.GasReport();
-            gasRepport.WorkShopOrderId = DataManager.JobId;
-            gasRepport.WorkShopOrderJobTimesId = DataManager.ExecuteTaskId;
-            gasRepport.LastUpdateDate = DateTime.Now;
-            gasRepport.CreateDate = DateTime.Now;
-            gasRepport.Seq = -1;
-            gasRepport.DealerId = DataManager.Employee.ResellerId;
-            gasRepport.CustomerId = -1;
+            MiteBex.Model.GasReport gasReport = new MiteBex.Model.GasReport();
+            gasReport.WorkShopOrderId = DataManager.JobId;
+            gasReport.WorkShopOrderJobTimesId = DataManager.ExecuteTaskId;
+            gasReport.LastUpdateDate = DateTime.Now;
+            gasReport.CreateDate = DateTime.Now;
+            gasReport.Seq = -1;
+            gasReport.DealerId = DataManager.Employee.ResellerId;
+            gasReport.CustomerId = -1;
 
-            gasRepport.GasCylinderCount = GetSpinnerIntValue(Resource.Id.GasCylinderCountSpinner);
-            gasRepport.GasCylinderType = GetSpinnerValue(Resource.Id.GasCylinderTypeSpinner);
-            gasRepport.GasTank = (FindViewById<EditText>(Resource.Id.GasTank_EditText)).Text;
-            gasRepport.GasTankType = (FindViewById<EditText>(Resource.Id.GasTankType_EditText)).Text;
-            gasRepport.IsGasCylinderCompartmentOk = IsOk(Resource.Id.GasCylinderCompartmentOkRadioButton, Resource.Id.GasCylinderCompartmentNoOkRadioButton);
-            gasRepport.IsRegulaterOrSwitchOk = IsOk(Resource.Id.RegulatorOrSwitchOkRadioButton, Resource.Id.RegulatorOrSwitchNoOkRadioButton);
-            gasRepport.DischargePressure = GetSpinnerIntValue(Resource.Id.DischargePressureSpinner);
-            gasRepport.ClosingPressure = GetSpinnerIntValue(Resource.Id.ClosingPressureSpinner);
-            gasRepport.IsRegulatorHoseOk = IsOk(Resource.Id.RegulatorHoseOkRadioButton, Resource.Id.RegulatorHoseNoOkRadioButton);
-            gasRepport.SupplyComment = (FindViewById<EditText>(Resource.Id.SupplyComment_EditText)).Text;
-            gasRepport.IsPipeApplianceConnectionsOk = IsOk(Resource.Id.PipeApplianceConnectionsOkRadioButton, Resource.Id.PipeApplianceConnectionsNoOkRadioButton);
-            gasRepport.IsApplianceValvesOk = IsOk(Resource.Id.ApplianceValvesOkRadioButton, Resource.Id.ApplianceValvesNoOkRadioButton);
-            gasRepport.IsTightness150mbarOk = IsOk(Resource.Id.Tightness150mbarOkRadioButton, Resource.Id.Tightness150mbarNoOkRadioButton);
-            gasRepport.PipesComment = (FindViewById<EditText>(Resource.Id.PipesComment_EditText)).Text;
-            gasRepport.IsAppliancesFreshAirVentsOk = IsOk(Resource.Id.AppliancesFreshAirVentOkRadioButton, Resource.Id.AppliancesFreshAirVentNoOkRadioButton);
-            gasRepport.IsGeneralFreshAirVentsOk = IsOkOrNull(Resource.Id.GeneralFreshAirVentOkRadioButton, Resource.Id.GeneralFreshAirVentNoOkRadioButton);
-            gasRepport.VentilationsComment = (FindViewById<EditText>(Resource.Id.VentilationsComment_EditText)).Text;
-            gasRepport.IsAppliancesFunctionControlOk = IsOkOrNull(Resource.Id.AppliancesFunctionControlOkRadioButton, Resource.Id.AppliancesFunctionControlNoOkRadioButton);
-            gasRepport.IsVentsForFridgeOk = IsOkOrNull(Resource.Id.VentsForFridgeOkRadioButton, Resource.Id.VentsForFridgeNoOkRadioButton);
-            gasRepport.IsVentsForHeaterOk = IsOkOrNull(Resource.Id.VentsForHeaterOkRadioButton, Resource.Id.VentsForHeaterNoOkRadioButton);
-            gasRepport.AppliancesComment = (FindViewById<EditText>(Resource.Id.AppliancesComment_EditText)).Text;
-            gasRepport.IsUserGuideOk = IsOk(Resource.Id.UserGuideOkRadioButton, Resource.Id.UserGuideNoOkRadioButton);
-            gasRepport.IsApplianceGuidesOk = IsOk(Resource.Id.ApplianceGuidesOkRadioButton, Resource.Id.ApplianceGuidesNoOkRadioButton);
-            gasRepport.IsSecurityInstructionsOk = IsOk(Resource.Id.SecurityInstructionsOkRadioButton, Resource.Id.SecurityInstructionsNoOkRadioButton);
-            gasRepport.DocumentationComment = (FindViewById<EditText>(Resource.Id.DocumentationComment_EditText)).Text;
-            gasRepport.ResultErrorComment = (FindViewById<EditText>(Resource.Id.ErrorComment_EditText)).Text;
-            gasRepport.ResultToDo = (FindViewById<EditText>(Resource.Id.TodosComment_EditText)).Text;
+            gasReport.GasCylinderCount = GetSpinnerIntValue(Resource.Id.GasCylinderCountSpinner);
+            gasReport.GasCylinderType = GetSpinnerValue(Resource.Id.GasCylinderTypeSpinner);
+            gasReport.GasTank = (FindViewById<EditText>(Resource.Id.GasTank_EditText)).Text;
+            gasReport.GasTankType = (FindViewById<EditText>(Resource.Id.GasTankType_EditText)).Text;
+            gasReport.IsGasCylinderCompartmentOk = IsOk(Resource.Id.GasCylinderCompartmentOkRadioButton, Resource.Id.GasCylinderCompartmentNoOkRadioButton);
+            gasReport.IsRegulaterOrSwitchOk = IsOk(Resource.Id.RegulatorOrSwitchOkRadioButton, Resource.Id.RegulatorOrSwitchNoOkRadioButton);
+            gasReport.DischargePressure = GetSpinnerIntValue(Resource.Id.DischargePressureSpinner);
+            gasReport.ClosingPressure = GetSpinnerIntValue(Resource.Id.ClosingPressureSpinner);
+            gasReport.IsRegulatorHoseOk = IsOk(Resource.Id.RegulatorHoseOkRadioButton, Resource.Id.RegulatorHoseNoOkRadioButton);
+            gasReport.SupplyComment = (FindViewById<EditText>(Resource.Id.SupplyComment_EditText)).Text;
+            gasReport.IsPipeApplianceConnectionsOk = IsOk(Resource.Id.PipeApplianceConnectionsOkRadioButton, Resource.Id.PipeApplianceConnectionsNoOkRadioButton);
+            gasReport.IsApplianceValvesOk = IsOk(Resource.Id.ApplianceValvesOkRadioButton, Resource.Id.ApplianceValvesNoOkRadioButton);
+            gasReport.IsTightness150mbarOk = IsOk(Resource.Id.Tightness150mbarOkRadioButton, Resource.Id.Tightness150mbarNoOkRadioButton);
+            gasReport.PipesComment = (FindViewById<EditText>(Resource.Id.PipesComment_EditText)).Text;
+            gasReport.IsAppliancesFreshAirVentsOk = IsOk(Resource.Id.AppliancesFreshAirVentOkRadioButton, Resource.Id.AppliancesFreshAirVentNoOkRadioButton);
+            gasReport.IsGeneralFreshAirVentsOk = IsOkOrNull(Resource.Id.GeneralFreshAirVentOkRadioButton, Resource.Id.GeneralFreshAirVentNoOkRadioButton);
+            gasReport.VentilationsComment = (FindViewById<EditText>(Resource.Id.VentilationsComment_EditText)).Text;
+            gasReport.IsAppliancesFunctionControlOk = IsOkOrNull(Resource.Id.AppliancesFunctionControlOkRadioButton, Resource.Id.AppliancesFunctionControlNoOkRadioButton);
+            gasReport.IsVentsForFridgeOk = IsOkOrNull(Resource.Id.VentsForFridgeOkRadioButton, Resource.Id.VentsForFridgeNoOkRadioButton);
+            gasReport.IsVentsForHeaterOk = IsOkOrNull(Resource.Id.VentsForHeaterOkRadioButton, Resource.Id.VentsForHeaterNoOkRadioButton);
+            gasReport.AppliancesComment = (FindViewById<EditText>(Resource.Id.AppliancesComment_EditText)).Text;
+            gasReport.IsUserGuideOk = IsOk(Resource.Id.UserGuideOkRadioButton, Resource.Id.UserGuideNoOkRadioButton);
+            gasReport.IsApplianceGuidesOk = IsOk(Resource.Id.ApplianceGuidesOkRadioButton, Resource.Id.ApplianceGuidesNoOkRadioButton);
+            gasReport.IsSecurityInstructionsOk = IsOk(Resource.Id.SecurityInstructionsOkRadioButton, Resource.Id.SecurityInstructionsNoOkRadioButton);
+            gasReport.DocumentationComment = (FindViewById<EditText>(Resource.Id.DocumentationComment_EditText)).Text;
+            gasReport.ResultErrorComment = (FindViewById<EditText>(Resource.Id.ErrorComment_EditText)).Text;
+            gasReport.ResultToDo = (FindViewById<EditText>(Resource.Id.TodosComment_EditText)).Text;
 
             if (ToggleOn(Resource.Id.OvenAppliancesToggleButton))
             {
@@ -1009,7 +1009,7 @@ namespace JalsaBex
                 appliance.IsCertificatePresent = IsOkOrNull(Resource.Id.AppliancesOvensCertificateOkRadioButton, Resource.Id.AppliancesOvensCertificateNoOkRadioButton);
                 appliance.RawMeasureData = (FindViewById<EditText>(Resource.Id.AppliancesOvensRawMeasureComment_EditText)).Text;
 
-                gasRepport.Appliances.Add(appliance);
+                gasReport.Appliances.Add(appliance);
             }
 
             if (ToggleOn(Resource.Id.AppliancesCoHeatingToggleButton))
@@ -1027,7 +1027,7 @@ namespace JalsaBex
                 appliance.IsCertificatePresent = IsOkOrNull(Resource.Id.AppliancesCoHeatingCertificateOkRadioButton, Resource.Id.AppliancesCoHeatingCertificateNoOkRadioButton);
                 appliance.RawMeasureData = (FindViewById<EditText>(Resource.Id.AppliancesCoHeatingRawMeasureComment_EditText)).Text;
 
-                gasRepport.Appliances.Add(appliance);
+                gasReport.Appliances.Add(appliance);
             }
 
             if (ToggleOn(Resource.Id.GasStoveToggleButton))
@@ -1045,7 +1045,7 @@ namespace JalsaBex
                 appliance.IsCertificatePresent = IsOkOrNull(Resource.Id.GasStoveCertificateOkRadioButton, Resource.Id.GasStoveCertificateNoOkRadioButton);
                 appliance.RawMeasureData = (FindViewById<EditText>(Resource.Id.GasStoveRawMeasureComment_EditText)).Text;
 
-                gasRepport.Appliances.Add(appliance);
+                gasReport.Appliances.Add(appliance);
             }
 
             if (ToggleOn(Resource.Id.HotPlateToggleButton))
@@ -1063,7 +1063,7 @@ namespace JalsaBex
                 appliance.IsCertificatePresent = IsOkOrNull(Resource.Id.HotPlateCertificateOkRadioButton, Resource.Id.HotPlateCertificateNoOkRadioButton);
                 appliance.RawMeasureData = (FindViewById<EditText>(Resource.Id.HotPlateRawMeasureComment_EditText)).Text;
 
-                gasRepport.Appliances.Add(appliance);
+                gasReport.Appliances.Add(appliance);
             }
 
             if (ToggleOn(Resource.Id.GasAppliancesToggleButton))
@@ -1081,7 +1081,7 @@ namespace JalsaBex
                 appliance.IsCertificatePresent = IsOkOrNull(Resource.Id.GasAppliancesCertificateOkRadioButton, Resource.Id.GasAppliancesCertificateNoOkRadioButton);
                 appliance.RawMeasureData = (FindViewById<EditText>(Resource.Id.GasAppliancesRawMeasureComment_EditText)).Text;
 
-                gasRepport.Appliances.Add(appliance);
+                gasReport.Appliances.Add(appliance);
             }
 
             if (ToggleOn(Resource.Id.HeaterWithCooktopToggleButton))
@@ -1099,12 +1099,12 @@ namespace JalsaBex
                 appliance.IsCertificatePresent = IsOkOrNull(Resource.Id.HeaterCooktopCertificateOkRadioButton, Resource.Id.HeaterCooktopCertificateNoOkRadioButton);
                 appliance.RawMeasureData = (FindViewById<EditText>(Resource.Id.HeaterCooktopRawMeasureComment_EditText)).Text;
 
-                gasRepport.Appliances.Add(appliance);
+                gasReport.Appliances.Add(appliance);
             }
 
             // UpsetGasReport is a blocking network call on the UI thread. A false result shows an
             // error and keeps the user on the form so they can try again.
-            if (MiteBex.QuavizaApi.Instance.UpsetGasReport(DataManager.Token, gasRepport))
+            if (MiteBex.QuavizaApi.Instance.UpsetGasReport(DataManager.Token, gasReport))
             {
                 Toast.MakeText(this, Resource.String.GasReportSaved, ToastLength.Long).Show();
                 this.Finish();
@@ -1354,12 +1354,12 @@ namespace JalsaBex
 
         /// <summary>
         /// Runs off the UI thread, so every UI change inside must go through RunOnUiThread.
-        /// _DeviceLock is static, so even separate activity instances never run two connection
+        /// _deviceLock is static, so even separate activity instances never run two connection
         /// attempts at the same time.
         /// </summary>
         private void ReadDataFromDevice()
         {
-            lock (_DeviceLock)
+            lock (_deviceLock)
             {
                 try
                 {
@@ -1413,7 +1413,7 @@ namespace JalsaBex
         }
 
         /// <summary>
-        /// Runs on the worker thread started by the measuring button, under _DeviceLock.
+        /// Runs on the worker thread started by the measuring button, under _deviceLock.
         /// Disconnects first so every reading starts from a fresh connection. It then polls the
         /// BRSP state once a second for at most 10 tries, so a device that never becomes ready
         /// blocks this thread for about 10 seconds before giving up.
@@ -1460,12 +1460,12 @@ namespace JalsaBex
 
         /// <summary>
         /// Turns the default adapter off and on with a 1-second pause, to recover from a stuck
-        /// Bluetooth stack. _BlueoothLock stops two restarts from interleaving. All exceptions are
+        /// Bluetooth stack. _bluetoothLock stops two restarts from interleaving. All exceptions are
         /// swallowed, so a failed restart is never reported.
         /// </summary>
         private void RestartBluetoothAdapter()
         {
-            lock (_BlueoothLock)
+            lock (_bluetoothLock)
             {
                 if (BluetoothAdapter.DefaultAdapter != null)
                 {
@@ -1541,74 +1541,74 @@ namespace JalsaBex
                     {
                         case 1:
                             {
-                                EditText etxt4 = FindViewById<EditText>(Resource.Id.AppliancesOvensCOLuft_EditText);
-                                etxt4.Text = DataManager.CO;
-                                EditText etxt5 = FindViewById<EditText>(Resource.Id.AppliancesOvensCO2Luft_EditText);
-                                etxt5.Text = DataManager.CO2;
-                                EditText etxt6 = FindViewById<EditText>(Resource.Id.AppliancesOvensCORef_EditText);
-                                etxt6.Text = DataManager.CORef;
-                                EditText etxt = FindViewById<EditText>(Resource.Id.AppliancesOvensRawMeasureComment_EditText);
-                                etxt.Text = DataManager.BluetoothDeviceReading;
+                                EditText coEditText = FindViewById<EditText>(Resource.Id.AppliancesOvensCOLuft_EditText);
+                                coEditText.Text = DataManager.CO;
+                                EditText co2EditText = FindViewById<EditText>(Resource.Id.AppliancesOvensCO2Luft_EditText);
+                                co2EditText.Text = DataManager.CO2;
+                                EditText coRefEditText = FindViewById<EditText>(Resource.Id.AppliancesOvensCORef_EditText);
+                                coRefEditText.Text = DataManager.CORef;
+                                EditText rawMeasureEditText = FindViewById<EditText>(Resource.Id.AppliancesOvensRawMeasureComment_EditText);
+                                rawMeasureEditText.Text = DataManager.BluetoothDeviceReading;
                             }
                             break;
                         case 2:
                             {
-                                EditText etxt4 = FindViewById<EditText>(Resource.Id.AppliancesCoHeatingCOLuft_EditText);
-                                etxt4.Text = DataManager.CO;
-                                EditText etxt5 = FindViewById<EditText>(Resource.Id.AppliancesCoHeatingCO2Luft_EditText);
-                                etxt5.Text = DataManager.CO2;
-                                EditText etxt6 = FindViewById<EditText>(Resource.Id.AppliancesCoHeatingCORef_EditText);
-                                etxt6.Text = DataManager.CORef;
-                                EditText etxt = FindViewById<EditText>(Resource.Id.AppliancesCoHeatingRawMeasureComment_EditText);
-                                etxt.Text = DataManager.BluetoothDeviceReading;
+                                EditText coEditText = FindViewById<EditText>(Resource.Id.AppliancesCoHeatingCOLuft_EditText);
+                                coEditText.Text = DataManager.CO;
+                                EditText co2EditText = FindViewById<EditText>(Resource.Id.AppliancesCoHeatingCO2Luft_EditText);
+                                co2EditText.Text = DataManager.CO2;
+                                EditText coRefEditText = FindViewById<EditText>(Resource.Id.AppliancesCoHeatingCORef_EditText);
+                                coRefEditText.Text = DataManager.CORef;
+                                EditText rawMeasureEditText = FindViewById<EditText>(Resource.Id.AppliancesCoHeatingRawMeasureComment_EditText);
+                                rawMeasureEditText.Text = DataManager.BluetoothDeviceReading;
                             }
                             break;
                         case 3:
                             {
-                                EditText etxt4 = FindViewById<EditText>(Resource.Id.GasStoveCOLuft_EditText);
-                                etxt4.Text = DataManager.CO;
-                                EditText etxt5 = FindViewById<EditText>(Resource.Id.GasStoveCO2Luft_EditText);
-                                etxt5.Text = DataManager.CO2;
-                                EditText etxt6 = FindViewById<EditText>(Resource.Id.GasStoveCORef_EditText);
-                                etxt6.Text = DataManager.CORef;
-                                EditText etxt = FindViewById<EditText>(Resource.Id.GasStoveRawMeasureComment_EditText);
-                                etxt.Text = DataManager.BluetoothDeviceReading;
+                                EditText coEditText = FindViewById<EditText>(Resource.Id.GasStoveCOLuft_EditText);
+                                coEditText.Text = DataManager.CO;
+                                EditText co2EditText = FindViewById<EditText>(Resource.Id.GasStoveCO2Luft_EditText);
+                                co2EditText.Text = DataManager.CO2;
+                                EditText coRefEditText = FindViewById<EditText>(Resource.Id.GasStoveCORef_EditText);
+                                coRefEditText.Text = DataManager.CORef;
+                                EditText rawMeasureEditText = FindViewById<EditText>(Resource.Id.GasStoveRawMeasureComment_EditText);
+                                rawMeasureEditText.Text = DataManager.BluetoothDeviceReading;
                             }
                             break;
                         case 4:
                             {
-                                EditText etxt4 = FindViewById<EditText>(Resource.Id.HotPlateCOLuft_EditText);
-                                etxt4.Text = DataManager.CO;
-                                EditText etxt5 = FindViewById<EditText>(Resource.Id.HotPlateCO2Luft_EditText);
-                                etxt5.Text = DataManager.CO2;
-                                EditText etxt6 = FindViewById<EditText>(Resource.Id.HotPlateCORef_EditText);
-                                etxt6.Text = DataManager.CORef;
-                                EditText etxt = FindViewById<EditText>(Resource.Id.HotPlateRawMeasureComment_EditText);
-                                etxt.Text = DataManager.BluetoothDeviceReading;
+                                EditText coEditText = FindViewById<EditText>(Resource.Id.HotPlateCOLuft_EditText);
+                                coEditText.Text = DataManager.CO;
+                                EditText co2EditText = FindViewById<EditText>(Resource.Id.HotPlateCO2Luft_EditText);
+                                co2EditText.Text = DataManager.CO2;
+                                EditText coRefEditText = FindViewById<EditText>(Resource.Id.HotPlateCORef_EditText);
+                                coRefEditText.Text = DataManager.CORef;
+                                EditText rawMeasureEditText = FindViewById<EditText>(Resource.Id.HotPlateRawMeasureComment_EditText);
+                                rawMeasureEditText.Text = DataManager.BluetoothDeviceReading;
                             }
                             break;
                         case 5:
                             {
-                                EditText etxt4 = FindViewById<EditText>(Resource.Id.GasAppliancesCOLuft_EditText);
-                                etxt4.Text = DataManager.CO;
-                                EditText etxt5 = FindViewById<EditText>(Resource.Id.GasAppliancesCO2Luft_EditText);
-                                etxt5.Text = DataManager.CO2;
-                                EditText etxt6 = FindViewById<EditText>(Resource.Id.GasAppliancesCORef_EditText);
-                                etxt6.Text = DataManager.CORef;
-                                EditText etxt = FindViewById<EditText>(Resource.Id.GasAppliancesRawMeasureComment_EditText);
-                                etxt.Text = DataManager.BluetoothDeviceReading;
+                                EditText coEditText = FindViewById<EditText>(Resource.Id.GasAppliancesCOLuft_EditText);
+                                coEditText.Text = DataManager.CO;
+                                EditText co2EditText = FindViewById<EditText>(Resource.Id.GasAppliancesCO2Luft_EditText);
+                                co2EditText.Text = DataManager.CO2;
+                                EditText coRefEditText = FindViewById<EditText>(Resource.Id.GasAppliancesCORef_EditText);
+                                coRefEditText.Text = DataManager.CORef;
+                                EditText rawMeasureEditText = FindViewById<EditText>(Resource.Id.GasAppliancesRawMeasureComment_EditText);
+                                rawMeasureEditText.Text = DataManager.BluetoothDeviceReading;
                             }
                             break;
                         case 6:
                             {
-                                EditText etxt4 = FindViewById<EditText>(Resource.Id.HeaterCooktopCOLuft_EditText);
-                                etxt4.Text = DataManager.CO;
-                                EditText etxt5 = FindViewById<EditText>(Resource.Id.HeaterCooktopCO2Luft_EditText);
-                                etxt5.Text = DataManager.CO2;
-                                EditText etxt6 = FindViewById<EditText>(Resource.Id.HeaterCooktopCORef_EditText);
-                                etxt6.Text = DataManager.CORef;
-                                EditText etxt = FindViewById<EditText>(Resource.Id.HeaterCooktopRawMeasureComment_EditText);
-                                etxt.Text = DataManager.BluetoothDeviceReading;
+                                EditText coEditText = FindViewById<EditText>(Resource.Id.HeaterCooktopCOLuft_EditText);
+                                coEditText.Text = DataManager.CO;
+                                EditText co2EditText = FindViewById<EditText>(Resource.Id.HeaterCooktopCO2Luft_EditText);
+                                co2EditText.Text = DataManager.CO2;
+                                EditText coRefEditText = FindViewById<EditText>(Resource.Id.HeaterCooktopCORef_EditText);
+                                coRefEditText.Text = DataManager.CORef;
+                                EditText rawMeasureEditText = FindViewById<EditText>(Resource.Id.HeaterCooktopRawMeasureComment_EditText);
+                                rawMeasureEditText.Text = DataManager.BluetoothDeviceReading;
                             }
                             break;
                     }

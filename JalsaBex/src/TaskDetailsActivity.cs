@@ -153,27 +153,27 @@ namespace JalsaBex
                         layoutparams.SetMargins(0, 0, 0, 20);
                         layout.LayoutParameters = layoutparams;
 
-                        var textviewDk = new TextView(this);
-                        textviewDk.LayoutParameters = new ViewGroup.LayoutParams(ConvertDpToPixels(100), ViewGroup.LayoutParams.WrapContent);
-                        textviewDk.Text = operation.OperationDescription;
-                        layout.AddView(textviewDk);
+                        var cellTextView = new TextView(this);
+                        cellTextView.LayoutParameters = new ViewGroup.LayoutParams(ConvertDpToPixels(100), ViewGroup.LayoutParams.WrapContent);
+                        cellTextView.Text = operation.OperationDescription;
+                        layout.AddView(cellTextView);
 
-                        textviewDk = new TextView(this);
-                        textviewDk.LayoutParameters = new ViewGroup.LayoutParams(ConvertDpToPixels(100), ViewGroup.LayoutParams.WrapContent);
-                        textviewDk.Text = operation.PositionDescription;
-                        layout.AddView(textviewDk);
+                        cellTextView = new TextView(this);
+                        cellTextView.LayoutParameters = new ViewGroup.LayoutParams(ConvertDpToPixels(100), ViewGroup.LayoutParams.WrapContent);
+                        cellTextView.Text = operation.PositionDescription;
+                        layout.AddView(cellTextView);
 
-                        textviewDk = new TextView(this);
-                        textviewDk.LayoutParameters = new ViewGroup.LayoutParams(ConvertDpToPixels(100), ViewGroup.LayoutParams.WrapContent);
-                        textviewDk.Text = operation.ActionDescription;
-                        layout.AddView(textviewDk);
+                        cellTextView = new TextView(this);
+                        cellTextView.LayoutParameters = new ViewGroup.LayoutParams(ConvertDpToPixels(100), ViewGroup.LayoutParams.WrapContent);
+                        cellTextView.Text = operation.ActionDescription;
+                        layout.AddView(cellTextView);
 
-                        textviewDk = new TextView(this);
-                        textviewDk.LayoutParameters = new ViewGroup.LayoutParams(ConvertDpToPixels(100), ViewGroup.LayoutParams.WrapContent);
+                        cellTextView = new TextView(this);
+                        cellTextView.LayoutParameters = new ViewGroup.LayoutParams(ConvertDpToPixels(100), ViewGroup.LayoutParams.WrapContent);
                         // The chosen response's description is shown only when ResponseId matches
                         // one of the operation's responses. Otherwise the cell is left empty.
-                        textviewDk.Text = operation.ResponseId != null && operation.Responses.Exists(m => m.Id == operation.ResponseId.Value) ? operation.Responses.Where(m => m.Id == operation.ResponseId.Value).FirstOrDefault().Description : "";
-                        layout.AddView(textviewDk);
+                        cellTextView.Text = operation.ResponseId != null && operation.Responses.Exists(m => m.Id == operation.ResponseId.Value) ? operation.Responses.Where(m => m.Id == operation.ResponseId.Value).FirstOrDefault().Description : "";
+                        layout.AddView(cellTextView);
 
                         layoutOperations.AddView(layout);
                     }

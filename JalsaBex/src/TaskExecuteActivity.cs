@@ -80,7 +80,7 @@ namespace JalsaBex
             // The confirm dialog registers the time used and marks the time slot done. State is
             // cleared and the screen closed only if RegisterTimeUsed succeeds. The result of
             // SetTaskTimeSlotDone is not checked.
-            carGasReportBtn.Click += (e, m) =>
+            carGasReportBtn.Click += (sender, e) =>
             {                
                 var builder = new global::Android.App.AlertDialog.Builder(this);
                 builder.SetTitle(Resources.GetString(Resource.String.taskExecute_AlertDialogTile));
@@ -119,10 +119,10 @@ namespace JalsaBex
                 dialog.Show();
             };
 
-            var taskCompletedBtnTop = FindViewById<ImageButton>(Resource.Id.taskExecute_bottomBar_bt_registerTime);
+            var registerTimeBtn = FindViewById<ImageButton>(Resource.Id.taskExecute_bottomBar_bt_registerTime);
             // This runs on the UI thread. On failure the screen stays open with the toast, and the
             // execution state is kept, so the user can press again.
-            taskCompletedBtnTop.Click += (e, m) =>
+            registerTimeBtn.Click += (sender, e) =>
             {
                 // save timeslot as done
                 if (QuavizaApi.Instance.RegisterTimeUsed(
@@ -142,15 +142,15 @@ namespace JalsaBex
                 }                
             };
 
-            var createSparPartBtn = FindViewById<ImageButton>(Resource.Id.taskExecute_bottomBar_bt_createSparePart);
-            createSparPartBtn.Click += (e, m) =>
+            var createSparePartBtn = FindViewById<ImageButton>(Resource.Id.taskExecute_bottomBar_bt_createSparePart);
+            createSparePartBtn.Click += (sender, e) =>
             {
                 var intent = new Intent(this, typeof(AddSparePartsActivity));
                 StartActivity(intent);
             };
 
             var addImageBtn = FindViewById<ImageButton>(Resource.Id.taskExecute_bottomBar_bt_createImage);
-            addImageBtn.Click += (e, m) =>
+            addImageBtn.Click += (sender, e) =>
             {
                 try
                 {
@@ -175,7 +175,7 @@ namespace JalsaBex
             };
 
             var addCarGasBtn = FindViewById<ImageButton>(Resource.Id.taskExecute_bottomBar_bt_createCarExamination);
-            addCarGasBtn.Click += (e, m) =>
+            addCarGasBtn.Click += (sender, e) =>
             {
                 // The flag is set before the activity starts, so it is already in place when that
                 // screen opens.
@@ -211,7 +211,7 @@ namespace JalsaBex
             }
         }
 
-        private void ChasissNo_AfterTextChanged(object sender, AfterTextChangedEventArgs e)
+        private void ChassisNo_AfterTextChanged(object sender, AfterTextChangedEventArgs e)
         {
             _updateChassisNoTimer.Stop();
             _updateChassisNoTimer.Start();           
@@ -292,14 +292,14 @@ namespace JalsaBex
                 {
                     try
                     {
-                        var im = FindViewById<ImageView>(Resource.Id.taskExecute_imageDisplay_bt_imageToDisplay);
+                        var imageView = FindViewById<ImageView>(Resource.Id.taskExecute_imageDisplay_bt_imageToDisplay);
                         
                         RunOnUiThread(() =>
                         {
                             try
                             {
                                 // The old preview is cleared while the new photo is processed.
-                                im.SetImageBitmap(null);
+                                imageView.SetImageBitmap(null);
                             }
                             catch
                             {
@@ -378,7 +378,7 @@ namespace JalsaBex
                                     try
                                     {
                                         if (bitmapToDisplay != null)
-                                            im.SetImageBitmap(bitmapToDisplay);
+                                            imageView.SetImageBitmap(bitmapToDisplay);
                                     }
                                     catch
                                     {
@@ -448,45 +448,45 @@ namespace JalsaBex
                             Toast.MakeText(this, Resource.String.taskExecute_error_save_image_fail, ToastLength.Long).Show();
                     }
 
-                    TextView txtJobSeqNo = FindViewById<TextView>(Resource.Id.taskExecute_relationTask_tv_seqNo);
-                    txtJobSeqNo.Text = AppCode.DataManager.Task.Job.SeqNo.ToString();
+                    TextView textView = FindViewById<TextView>(Resource.Id.taskExecute_relationTask_tv_seqNo);
+                    textView.Text = AppCode.DataManager.Task.Job.SeqNo.ToString();
 
                     if (AppCode.DataManager.Task.Start.HasValue)
                     {
-                        txtJobSeqNo = FindViewById<TextView>(Resource.Id.taskExecute_relationTask_tv_date);
-                        txtJobSeqNo.Text = AppCode.DataManager.Task.Start.Value.ToString("dd-MM-yyyy");
+                        textView = FindViewById<TextView>(Resource.Id.taskExecute_relationTask_tv_date);
+                        textView.Text = AppCode.DataManager.Task.Start.Value.ToString("dd-MM-yyyy");
 
-                        txtJobSeqNo = FindViewById<TextView>(Resource.Id.taskExecute_relationTask_tv_time);
-                        txtJobSeqNo.Text = AppCode.DataManager.Task.Start.Value.ToString("HH:mm") + " (" + AppCode.DataManager.Task.DurationInMinutes.ToString() + " minutter)";
+                        textView = FindViewById<TextView>(Resource.Id.taskExecute_relationTask_tv_time);
+                        textView.Text = AppCode.DataManager.Task.Start.Value.ToString("HH:mm") + " (" + AppCode.DataManager.Task.DurationInMinutes.ToString() + " minutter)";
                     }
                     else
                     {
-                        txtJobSeqNo = FindViewById<TextView>(Resource.Id.taskExecute_relationTask_tv_date);
-                        txtJobSeqNo.Text = "Ukendt";
+                        textView = FindViewById<TextView>(Resource.Id.taskExecute_relationTask_tv_date);
+                        textView.Text = "Ukendt";
 
-                        txtJobSeqNo = FindViewById<TextView>(Resource.Id.taskExecute_relationTask_tv_time);
-                        txtJobSeqNo.Text = "Ukendt";
+                        textView = FindViewById<TextView>(Resource.Id.taskExecute_relationTask_tv_time);
+                        textView.Text = "Ukendt";
                     }
 
-                    txtJobSeqNo = FindViewById<TextView>(Resource.Id.taskExecute_relationTask_tv_productDescription);
-                    txtJobSeqNo.Text = AppCode.DataManager.Task.Job.ProductDescription + (!String.IsNullOrEmpty(AppCode.DataManager.Task.Job.ProductPlateNo) ? " - " + AppCode.DataManager.Task.Job.ProductPlateNo : "");
+                    textView = FindViewById<TextView>(Resource.Id.taskExecute_relationTask_tv_productDescription);
+                    textView.Text = AppCode.DataManager.Task.Job.ProductDescription + (!String.IsNullOrEmpty(AppCode.DataManager.Task.Job.ProductPlateNo) ? " - " + AppCode.DataManager.Task.Job.ProductPlateNo : "");
 
                     if (AppCode.DataManager.Task.Job.Customer != null)
                     {
-                        txtJobSeqNo = FindViewById<TextView>(Resource.Id.taskExecute_relationTask_tv_customerName);
-                        txtJobSeqNo.Text = AppCode.DataManager.Task.Job.Customer.Name;
+                        textView = FindViewById<TextView>(Resource.Id.taskExecute_relationTask_tv_customerName);
+                        textView.Text = AppCode.DataManager.Task.Job.Customer.Name;
                     }
 
                     if (AppCode.DataManager.Task.Job.Customer?.PhoneNo != null)
                     {
-                        txtJobSeqNo = FindViewById<TextView>(Resource.Id.taskExecute_relationTask_tv_customerPhoneNo);
-                        txtJobSeqNo.Text = AppCode.DataManager.Task.Job.Customer.PhoneNo;
+                        textView = FindViewById<TextView>(Resource.Id.taskExecute_relationTask_tv_customerPhoneNo);
+                        textView.Text = AppCode.DataManager.Task.Job.Customer.PhoneNo;
 
                         if (!String.IsNullOrEmpty(AppCode.DataManager.Task.Job.Customer.PhoneNo))
                         {
                             // Detached first, so each resume leaves one handler on the number.
-                            txtJobSeqNo.Click -= CustomerPhoneNo_Click;
-                            txtJobSeqNo.Click += CustomerPhoneNo_Click;
+                            textView.Click -= CustomerPhoneNo_Click;
+                            textView.Click += CustomerPhoneNo_Click;
                         }
                     }
 
@@ -494,9 +494,9 @@ namespace JalsaBex
                     // filling the field from the server does not start the debounce timer and send
                     // the same value back.
                     EditText txtProductChassisNo = FindViewById<EditText>(Resource.Id.taskExecute_basisInfo_tv_chassisNo);
-                    txtProductChassisNo.AfterTextChanged -= ChasissNo_AfterTextChanged;
+                    txtProductChassisNo.AfterTextChanged -= ChassisNo_AfterTextChanged;
                     txtProductChassisNo.Text = AppCode.DataManager.Task.Job.ProductChassisNo;
-                    txtProductChassisNo.AfterTextChanged += ChasissNo_AfterTextChanged;
+                    txtProductChassisNo.AfterTextChanged += ChassisNo_AfterTextChanged;
 
                     EditText txtProductKeyNo = FindViewById<EditText>(Resource.Id.taskExecute_basisInfo_tv_keyNo);
                     txtProductKeyNo.AfterTextChanged -= ProductKeyNo_AfterTextChanged;
@@ -688,11 +688,11 @@ namespace JalsaBex
         /// </summary>
         private void timeslotResponseDescription_TextChanged(object sender, TextChangedEventArgs e)
         {
-            var layout = sender as EditText;
+            var editText = sender as EditText;
 
-            if (layout != null)
+            if (editText != null)
             {
-                var timeSlotResponse = layout.Text;
+                var timeSlotResponse = editText.Text;
 
                 _textSaves = _textSaves.ContinueWith(t =>
                 {
@@ -711,11 +711,11 @@ namespace JalsaBex
 
         private void OperationResponseET_TextChanged(object sender, TextChangedEventArgs e)
         {
-            var layout = sender as EditText;
-            if (layout != null)
+            var editText = sender as EditText;
+            if (editText != null)
             {
-                var jobTimeOperationId = Convert.ToInt32(layout.Tag);
-                var operationResponseDescription = layout.Text;
+                var jobTimeOperationId = Convert.ToInt32(editText.Tag);
+                var operationResponseDescription = editText.Text;
 
                 _textSaves = _textSaves.ContinueWith(t =>
                 {

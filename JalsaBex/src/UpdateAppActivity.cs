@@ -25,8 +25,8 @@ namespace JalsaBex
                     return;
 
                 progress.Max = 10000;
-                float dwValue = (float)totalBytes / (float)totalBytesExpected;
-                int newProgress = Convert.ToInt32(dwValue * 10000);
+                float fraction = (float)totalBytes / (float)totalBytesExpected;
+                int newProgress = Convert.ToInt32(fraction * 10000);
                 progress.Progress = newProgress;
             });
         }
@@ -37,14 +37,14 @@ namespace JalsaBex
 
             SetContentView(Resource.Layout.UpdateApp);
 
-            var button = FindViewById<Button> (Resource.Id.btnDownload);
-            var nobutton = FindViewById<Button>(Resource.Id.btnCancel);
+            var downloadButton = FindViewById<Button> (Resource.Id.btnDownload);
+            var cancelButton = FindViewById<Button>(Resource.Id.btnCancel);
 
             var result = FindViewById<TextView>(Resource.Id.result);
             progress = FindViewById<ProgressBar>(Resource.Id.progressBar1);
             HttpResponseMessage resp = null;
 
-            nobutton.Click += (o, e) => 
+            cancelButton.Click += (o, e) => 
             {
                 if (currentToken != null)
                 {
@@ -58,20 +58,20 @@ namespace JalsaBex
                 Finish();
             };
 
-            button.Click += async (o, e) => {
-                var m = new NativeMessageHandler ();
+            downloadButton.Click += async (o, e) => {
+                var handler = new NativeMessageHandler ();
 
-                using var client = new HttpClient (m);
+                using var client = new HttpClient (handler);
                 currentToken = new CancellationTokenSource ();
 
-                var st = new System.Diagnostics.Stopwatch ();
+                var stopwatch = new System.Diagnostics.Stopwatch ();
 
                 client.DefaultRequestHeaders.UserAgent.Add (new ProductInfoHeaderValue ("ModernHttpClient", "1.0"));
 
                 // Disable caching, just for giggles.
-                m.DisableCaching = true;
+                handler.DisableCaching = true;
 
-                st.Start ();
+                stopwatch.Start ();
 
                 try 
                 {
@@ -79,7 +79,7 @@ namespace JalsaBex
                     var req = new HttpRequestMessage (HttpMethod.Get, url);
 
                     // Register for progress notifications
-                    m.RegisterForProgress (req, HandleDownloadProgress);
+                    handler.RegisterForProgress (req, HandleDownloadProgress);
 
                     resp = await client.SendAsync (req, HttpCompletionOption.ResponseHeadersRead, currentToken.Token);
                     resp.EnsureSuccessStatusCode();
@@ -123,10 +123,10 @@ namespace JalsaBex
                 }
                 finally 
                 {
-                    st.Stop ();
+                    stopwatch.Stop ();
                     resp?.Dispose();
 
-                    result.Text += string.Format ("\n\nTook {0} milliseconds", st.ElapsedMilliseconds);
+                    result.Text += string.Format ("\n\nTook {0} milliseconds", stopwatch.ElapsedMilliseconds);
                 }
             };
 

@@ -109,7 +109,7 @@ namespace JalsaBex.AppCode
             return OutputBuffer.size();
         }
 
-        public int intputBufferAvailableBytes()
+        public int inputBufferAvailableBytes()
         {
             return InputBuffer.remainingCapacity();
         }
@@ -492,9 +492,9 @@ namespace JalsaBex.AppCode
                 case 1:
                     this._gatt.SetCharacteristicNotification(service.GetCharacteristic(BRSP_TX_UUID), true);
 
-                    var taxDescriptor = service.GetCharacteristic(BRSP_TX_UUID).GetDescriptor(UUID.FromString("00002902-0000-1000-8000-00805f9b34fb"));
-                    taxDescriptor.SetValue(BluetoothGattDescriptor.EnableIndicationValue.ToArray());
-                    this._gatt.WriteDescriptor(taxDescriptor);
+                    var txDescriptor = service.GetCharacteristic(BRSP_TX_UUID).GetDescriptor(UUID.FromString("00002902-0000-1000-8000-00805f9b34fb"));
+                    txDescriptor.SetValue(BluetoothGattDescriptor.EnableIndicationValue.ToArray());
+                    this._gatt.WriteDescriptor(txDescriptor);
                     break;
                 case 2:
                     var characteristic = service.GetCharacteristic(BRSP_INFO_UUID);

@@ -36,8 +36,8 @@ namespace JalsaBex.AppCode
                 // One notification carries one chunk of data, which need not be a full reading.
                 byte[] rawBytes = characteristic.GetValue();
 
-                string _tmp = this.getRawString(rawBytes);
-                _brsp.debugLog("IncoimgData:" + _tmp);
+                string rawString = this.getRawString(rawBytes);
+                _brsp.debugLog("IncomingData:" + rawString);
 
                 //Incoming data payload was placed into the characteristic.  Get it and send it to the application.
                 //Writing this data to the buffer.

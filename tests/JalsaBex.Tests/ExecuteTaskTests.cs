@@ -11,7 +11,7 @@ using Xunit;
 
 namespace JalsaBex.Tests
 {
-    /// <summary>Jobs 6 (execute task), 7 (add spare parts) and 14 (reminders), and the rules they rest on.</summary>
+    /// <summary>Execute task, add spare parts and reminders, and the rules they rest on.</summary>
     public class ExecuteTaskTests : IDisposable
     {
         private const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
